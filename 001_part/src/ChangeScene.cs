@@ -1,0 +1,19 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class ChangeScene : MonoBehaviour
+{
+	public string SceneName;
+
+	public virtual void OnClick()
+	{
+		// Loads by name; the name must be a scene included in the build.
+		Application.LoadLevel(SceneName);
+	}
+
+	public virtual void Main()
+	{
+	}
+}

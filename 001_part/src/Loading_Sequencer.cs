@@ -1,0 +1,30 @@
+using System;
+using System.Collections;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class Loading_Sequencer : MonoBehaviour
+{
+	internal AsyncOperation async;
+
+	public virtual void Start()
+	{
+		var sequencer = this;
+		// Low priority keeps the current frame responsive while loading.
+		Application.backgroundLoadingPriority = ThreadPriority.Low;
+		string sceneName = DataModels.LoadingSequencerObject.instance.seneName;
+		StartCoroutine(sequencer.loadScene(sceneName));
+	}
+
+	private IEnumerator loadScene(string sceneName)
+	{
+		// Non-additive load replaces the current scene when done.
+		async = Application.LoadLevelAsync(sceneName);
+		yield return async;
+	}
+
+	public virtual void Main()
+	{
+	}
+}

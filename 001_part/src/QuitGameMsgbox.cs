@@ -1,0 +1,22 @@
+using System;
+using Boo.Lang.Runtime;
+using UnityEngine;
+
+[Serializable]
+public class QuitGameMsgbox : MonoBehaviour
+{
+	public virtual void Start()
+	{
+	}
+	
+	public virtual void OnClick()
+	{
+		// Application.Quit is ignored in the editor; the log line shows the click arrived.
+		print("AppQuit");
+		Application.Quit();
+	}
+
+	public virtual void Main()
+	{
+	}
+}
