@@ -1,0 +1,27 @@
+namespace FormatModelObject
+{
+	// how a server reply is parsed into the object a request passes
+	public enum ObjectType
+	{
+		Hint,
+		UserInfo,
+		AddPoints,
+		Ranking,
+		LuckyDraw,
+		AvailablePrize,
+		AppMasks,
+		// a reply with no object to fill
+		UnHandled,
+
+		FetchHintMessage = Hint,
+		ReceiveUserInfo = UserInfo,
+		LoginData = UserInfo,
+		FetchAvailablePrizes = AvailablePrize,
+		GetHomeMasks = AppMasks,
+		Str_Null = UnHandled,
+	}
+
+	public class AdditionalObject
+	{
+	}
+}

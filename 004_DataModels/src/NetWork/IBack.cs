@@ -1,0 +1,22 @@
+namespace NetWork
+{
+	// told how a request ended
+	public interface IBack
+	{
+		void LoadingDidFinished();
+		void DidFailWithError(string error);
+	}
+
+	public enum AssetType
+	{
+		AT_Texture,
+		// every caller hands a Custom_GameObject whose object holds a UITexture
+		AT_UITexture,
+		AT_AssetBundle,
+
+		IMAGE = AT_UITexture,
+		Image = AT_UITexture,
+		Texture = AT_UITexture,
+		Texture2D = AT_UITexture,
+	}
+}
