@@ -79,7 +79,7 @@ public class NetworkMedium : MonoBehaviour,IBack {
 		this.event_id = event_id;
 		this.score_to_syn = points;
 		
-		StartCoroutine(NetworkHelper.PostJSONDataToURL(TORMENEX_Football_Interface.URL_AddPoints(), TORMENEX_Football_Interface.AddPoints(event_id, points), FormatModelObject.ObjectType.UserInfo, userInfo, null, this));
+		StartCoroutine(NetworkHelper.PostJSONDataToURL(TORMENEX_Football_Interface.URL_AddPoints(), TORMENEX_Football_Interface.AddPoints(event_id, points), FormatModelObject.ObjectType.AddPoints, userInfo, null, this));
 	}
 	
 	public void DoSynFriends(ArrayList friends) {
