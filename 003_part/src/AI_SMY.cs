@@ -91,7 +91,7 @@ public class AI_SMY : MonoBehaviour
             this.NotifyObject.SendMessage(this.EventName, (object) Event, SendMessageOptions.DontRequireReceiver);
     }
 
-    void Reset()
+    public void Reset()
     {
         // Direction 0 and status 0 match none of the dive or result values set above.
         this.animator.SetInteger("ShootDirection", 0);
