@@ -1,0 +1,9 @@
+using UnityEngine;
+using Vuforia;
+
+/// <summary>
+/// MonoBehaviour implementation for ImageTargetAbstractBehaviour.
+/// </summary>
+public class ImageTargetBehaviour : ImageTargetAbstractBehaviour
+{
+}
