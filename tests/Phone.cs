@@ -1,0 +1,71 @@
+// Runs the game in this process through the host example's commands: a fresh engine, fresh game
+// singletons and a stand-in game server of its own, reached through http_proxy as the host is.
+using System;
+using System.IO;
+using DataModels;
+using Interface;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public sealed class Phone : IDisposable
+{
+	static bool registered;
+	readonly TextWriter console = Console.Out;
+	readonly StringWriter output = new StringWriter();
+	int read;
+	public readonly GameServer.Server Server;
+
+	public Phone(GameServer.Settings settings = null)
+	{
+		Host.Reset();
+		CurrentUserObject.instance.userObj = null;
+		CurrentUserObject.instance.userInfoObj = null;
+		CurrentUserObject.instance.maskObj = new MaskObject();
+		HintMessageObject.Destroy();
+		HintMessageObject.instance.DataLoaded = false;
+		LoadingSequencerObject.instance.seneName = string.Empty;
+		TORMENEX_Football_Interface.current_token = string.Empty;
+		Server = GameServer.Server.Start(0, settings ?? new GameServer.Settings());
+		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + Server.Port);
+		Console.SetOut(output);
+		if (!registered)
+			Scenes.Register();
+		registered = true;
+	}
+
+	// Opens a scene as the engine does at launch; returns the log it wrote.
+	public string Start(string scene = "Loading")
+	{
+		Host.LoadFirstScene(scene);
+		return Log();
+	}
+
+	// Types the commands into the host, one frame after each; returns the log they wrote.
+	public string Do(params string[] commands)
+	{
+		foreach (string command in commands)
+			Program.Run(command);
+		return Log();
+	}
+
+	string Log()
+	{
+		string all = output.ToString();
+		string news = all.Substring(read);
+		read = all.Length;
+		return news;
+	}
+
+	public static GameObject Find(string name)
+	{
+		return Program.Find(name);
+	}
+
+	public void Dispose()
+	{
+		Console.SetOut(console);
+		Server.Stop();
+	}
+}
