@@ -90,18 +90,18 @@ public class HeartBeat : MonoBehaviour, IBack
 		// The stored value overwrites the WeChat default; an unknown type falls to the default
 		// case and is sent as 1.
 		platform_type = 	(cn.sharesdk.unity3d.PlatformType)PlayerPrefs.GetInt("selected_platform");
-		int _platform_id = 1; //1 wechat, 2 sina, 3 qq
+		int _platform_id = 1; //1 sina, 2 tencent, 3 renren, as the login sends it
 		switch(platform_type)
 		{
-			case cn.sharesdk.unity3d.PlatformType.WeChat:
+			case cn.sharesdk.unity3d.PlatformType.SinaWeibo:
 				_platform_id = 1;
 			break;
 			
-			case cn.sharesdk.unity3d.PlatformType.QQ:
+			case cn.sharesdk.unity3d.PlatformType.RenRen:
 				_platform_id = 3;
 			break;
 			
-			case cn.sharesdk.unity3d.PlatformType.SinaWeibo:
+			case cn.sharesdk.unity3d.PlatformType.TencentWeibo:
 				_platform_id = 2;
 			break;
 			
