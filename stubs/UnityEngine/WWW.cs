@@ -1,0 +1,114 @@
+// Stand-in for the Unity engine (UnityEngine): web requests (WWW, WWWForm) and asset bundles.
+// The request runs at once, synchronously, in the constructor, so it is done before it is yielded.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+
+namespace UnityEngine
+{
+	public sealed class WWW
+	{
+		// One client for the process; it obeys the http_proxy environment setting, read at each request.
+		static readonly HttpClient client = new HttpClient(new HttpClientHandler { Proxy = new EnvironmentProxy(), UseProxy = true });
+
+		sealed class EnvironmentProxy : IWebProxy
+		{
+			static string Setting() => Environment.GetEnvironmentVariable("http_proxy") ?? Environment.GetEnvironmentVariable("HTTP_PROXY");
+			public ICredentials Credentials { get; set; }
+			public Uri GetProxy(Uri destination) => string.IsNullOrEmpty(Setting()) ? destination : new Uri(Setting());
+			public bool IsBypassed(Uri host) => string.IsNullOrEmpty(Setting());
+		}
+
+		readonly string url;
+		public bool isDone { get; private set; }
+		public string error { get; private set; }
+		public byte[] bytes { get; private set; } = new byte[0];
+		public string text => Encoding.UTF8.GetString(bytes);
+		public AssetBundle assetBundle => null;
+
+		Texture2D tex;
+		public Texture2D texture
+		{
+			get
+			{
+				if (tex == null)
+				{
+					tex = new Texture2D(1, 1);
+					tex.LoadImage(bytes);
+				}
+				return tex;
+			}
+		}
+
+		public WWW(string url) : this(url, null, null) { }
+		public WWW(string url, WWWForm form) : this(url, form.Encode(), new Hashtable { { "Content-Type", "application/x-www-form-urlencoded" } }) { }
+		public WWW(string url, byte[] postData, Hashtable headers)
+		{
+			this.url = url;
+			try
+			{
+				if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
+					bytes = File.ReadAllBytes(new Uri(url).LocalPath);
+				else
+					Request(postData, headers);
+			}
+			catch (Exception e)
+			{
+				error = e.Message;
+			}
+			isDone = true;
+		}
+
+		void Request(byte[] postData, Hashtable headers)
+		{
+			var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+			string contentType = null;
+			if (headers != null)
+				foreach (DictionaryEntry h in headers)
+				{
+					string key = h.Key.ToString(), value = h.Value?.ToString();
+					if (key.Equals("Content-Type", StringComparison.OrdinalIgnoreCase)) contentType = value;
+					else request.Headers.TryAddWithoutValidation(key, value);
+				}
+			if (postData != null)
+			{
+				request.Content = new ByteArrayContent(postData);
+				if (contentType != null) request.Content.Headers.ContentType = MediaTypeHeaderValue.Parse(contentType);
+			}
+			using HttpResponseMessage response = client.Send(request);
+			using (var ms = new MemoryStream())
+			{
+				response.Content.ReadAsStream().CopyTo(ms);
+				bytes = ms.ToArray();
+			}
+			if (!response.IsSuccessStatusCode)
+				error = (int)response.StatusCode + " " + response.ReasonPhrase;
+		}
+	}
+
+	public sealed class WWWForm
+	{
+		readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+		public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
+		internal byte[] Encode()
+		{
+			var sb = new StringBuilder();
+			foreach (var f in fields)
+			{
+				if (sb.Length > 0) sb.Append('&');
+				sb.Append(Uri.EscapeDataString(f.Key)).Append('=').Append(Uri.EscapeDataString(f.Value ?? ""));
+			}
+			return Encoding.UTF8.GetBytes(sb.ToString());
+		}
+	}
+
+	public sealed class AssetBundle : Object
+	{
+		public Object mainAsset => null;
+	}
+}
