@@ -181,25 +181,43 @@ namespace UnityEngine
 			if (!obj) return;
 			if (obj is GameObject go)
 			{
-				foreach (Component c in go.components.ToArray()) EndComponent(c);
-				foreach (Transform child in go.transform.children.ToArray()) DestroyNow(child.gameObject);
+				// as Unity: every OnDisable of the hierarchy first, then every OnDestroy
+				var all = new List<GameObject>();
+				Collect(go, all);
+				foreach (GameObject g in all)
+					foreach (Component c in g.components.ToArray()) Disable(c);
 				go.transform.SetParentKeepLocal(null);
-				go.isDestroyed = true;
-				objects.Remove(go);
+				foreach (GameObject g in all)
+				{
+					foreach (Component c in g.components.ToArray()) EndComponent(c);
+					g.isDestroyed = true;
+					objects.Remove(g);
+				}
 			}
 			else if (obj is Component comp && !(obj is Transform))
 			{
+				Disable(comp);
 				EndComponent(comp);
 				comp.attachedTo.components.Remove(comp);
 			}
 			else if (!(obj is Transform)) obj.isDestroyed = true;
 		}
 
+		static void Collect(GameObject go, List<GameObject> all)
+		{
+			all.Add(go);
+			foreach (Transform child in go.transform.children) Collect(child.gameObject, all);
+		}
+
+		static void Disable(Component c)
+		{
+			if (c is MonoBehaviour mb && !c.attachedTo.isAsset && mb.lifeOn) { mb.lifeOn = false; Message(mb, "OnDisable", null, false); }
+		}
+
 		static void EndComponent(Component c)
 		{
 			if (c is MonoBehaviour mb && !c.attachedTo.isAsset)
 			{
-				if (mb.lifeOn) { mb.lifeOn = false; Message(mb, "OnDisable", null, false); }
 				if (mb.lifeAwoken) Message(mb, "OnDestroy", null, false);
 				Stop(mb);
 			}
