@@ -53,6 +53,16 @@ public static partial class Scenes
 		return ui;
 	}
 
+	// The platform choice's buttons: sign-in platforms for a guest, share targets once logged in.
+	static UISprite[] PlatformButtons(GameObject panel, GameObject target)
+	{
+		string[] names = { "Platform_First", "Platform_Second", "Platform_Third" };
+		UISprite[] icons = new UISprite[names.Length];
+		for (int i = 0; i < names.Length; i++)
+			icons[i] = Button(panel, target, "OnPlatformSelected", names[i]).AddComponent<UISprite>();
+		return icons;
+	}
+
 	// A button named after the method it calls on target (with itself as the argument).
 	static GameObject Button(GameObject parent, GameObject target, string function, string name = null, bool active = true)
 	{

@@ -79,10 +79,7 @@ public static partial class Scenes
 		r.Panel_MaskView.AddComponent<SetTears>().Tears = tears;
 		r.PlatformPanel = Obj("PlatformPanel", camera, active: false);
 		r.Label_Title_Plateform_Select = Label(r.PlatformPanel, "Label_Title_Plateform_Select");
-		r.Sprites_icon = new UISprite[3];
-		string[] platforms = { "Platform_First", "Platform_Second", "Platform_Third" };
-		for (int i = 0; i < 3; i++)
-			r.Sprites_icon[i] = Button(r.PlatformPanel, home, "OnPlatformSelected", platforms[i]).AddComponent<UISprite>();
+		r.Sprites_icon = PlatformButtons(r.PlatformPanel, home);
 		r.WarningLoginPanel = Obj("WarningLoginPanel", camera, active: false);
 		Button(r.WarningLoginPanel, home, "OnLoginClicked");
 		Button(r.WarningLoginPanel, home, "OnCancelClicked");

@@ -67,10 +67,7 @@ public static partial class Scenes
 		// Platform choice: sign-in platforms for a guest, share targets once logged in.
 		juggle.PlatformPanel = Obj("PlatformPanel", game, false);
 		juggle.Label_Title_Plateform_Select = Label(juggle.PlatformPanel, "Label_Title_Plateform_Select");
-		string[] platforms = { "Platform_First", "Platform_Second", "Platform_Third" };
-		juggle.Sprites_icon = new UISprite[platforms.Length];
-		for (int i = 0; i < platforms.Length; i++)
-			juggle.Sprites_icon[i] = Button(juggle.PlatformPanel, game, "OnPlatformSelected", platforms[i]).AddComponent<UISprite>();
+		juggle.Sprites_icon = PlatformButtons(juggle.PlatformPanel, game);
 
 		// After the points reached the server: the player overtaking a fellow, or the ranking.
 		juggle.RankingPanel = Obj("RankingPanel", game, false);

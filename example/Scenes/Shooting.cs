@@ -138,10 +138,7 @@ public static partial class Scenes
 
 		game.PlatformPanel = Obj("PlatformPanel", ui, false);
 		game.Label_Title_Plateform_Select = Label(game.PlatformPanel, "Label_Title_Plateform_Select");
-		string[] platforms = { "Platform_First", "Platform_Second", "Platform_Third" };
-		game.Sprites_icon = new UISprite[platforms.Length];
-		for (int i = 0; i < platforms.Length; i++)
-			game.Sprites_icon[i] = Button(game.PlatformPanel, main, "OnPlatformSelected", platforms[i]).AddComponent<UISprite>();
+		game.Sprites_icon = PlatformButtons(game.PlatformPanel, main);
 		Button(game.PlatformPanel, main, "OnCancelClicked");
 		game.LogoutPanel = Obj("LogoutPanel", ui, false);
 		Button(game.LogoutPanel, main, "OnLogoutClicked");
@@ -190,7 +187,7 @@ public static partial class Scenes
 		static GameObject Trigger(string name, GameObject parent)
 		{
 			GameObject go = Obj(name, parent);
-			go.AddComponent<Collider>().isTrigger = true;
+			go.AddComponent<Collider>();
 			return go;
 		}
 

@@ -9,9 +9,7 @@ namespace UnityEngine
 	public sealed class Rigidbody : Component
 	{
 		public bool isKinematic;
-		public bool useGravity = true;
 		public float drag;
-		public float mass = 1f;
 		public Vector3 velocity;
 		Vector3 force;
 
@@ -22,8 +20,8 @@ namespace UnityEngine
 			Vector3 f = force;
 			force = Vector3.zero;
 			if (isKinematic) return;
-			velocity += f / mass * dt;
-			if (useGravity) velocity.y += -9.81f * dt;
+			velocity += f * dt;   // a mass of 1
+			velocity.y += -9.81f * dt;
 			velocity *= Math.Max(0f, 1f - drag * dt);
 			Vector3 p = transform.position + velocity * dt;
 			if (p.y <= 0f)
@@ -37,7 +35,6 @@ namespace UnityEngine
 
 	public class Collider : Component
 	{
-		public bool isTrigger;
 	}
 
 	public class ParticleEmitter : Component

@@ -48,7 +48,6 @@ namespace UnityEngine
 	{
 		public static float time => (float)Host.time;
 		public static float deltaTime => Host.FrameTime;
-		public static float fixedDeltaTime => Host.FrameTime;
 	}
 
 	public static class Input

@@ -2,7 +2,6 @@
 // The request runs at once, synchronously, in the constructor, so it is done before it is yielded.
 using System;
 using System.Collections;
-using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Http;
@@ -46,7 +45,7 @@ namespace UnityEngine
 		}
 
 		public WWW(string url) : this(url, null, null) { }
-		public WWW(string url, WWWForm form) : this(url, form.Encode(), new Hashtable { { "Content-Type", "application/x-www-form-urlencoded" } }) { }
+		public WWW(string url, WWWForm form) : this(url, new byte[0], new Hashtable { { "Content-Type", "application/x-www-form-urlencoded" } }) { }
 		public WWW(string url, byte[] postData, Hashtable headers)
 		{
 			this.url = url;
@@ -91,20 +90,9 @@ namespace UnityEngine
 		}
 	}
 
+	// Nothing fills a form (the form request of NetworkHelper is never made), so it posts an empty body.
 	public sealed class WWWForm
 	{
-		readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-		public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
-		internal byte[] Encode()
-		{
-			var sb = new StringBuilder();
-			foreach (var f in fields)
-			{
-				if (sb.Length > 0) sb.Append('&');
-				sb.Append(Uri.EscapeDataString(f.Key)).Append('=').Append(Uri.EscapeDataString(f.Value ?? ""));
-			}
-			return Encoding.UTF8.GetBytes(sb.ToString());
-		}
 	}
 
 	public sealed class AssetBundle : Object
