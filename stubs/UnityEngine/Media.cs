@@ -55,41 +55,16 @@ namespace UnityEngine
 	{
 		public Texture2D(int width, int height) { this.width = width; this.height = height; }
 
-		// Only the picture's size is kept: read from a PNG or JPEG header, else the texture stays as it is.
-		internal bool LoadImage(byte[] data)
+		// Only the picture's size is kept, read from a PNG header (the pictures the server sends); else it stays as it is.
+		internal void LoadImage(byte[] data)
 		{
-			if (data == null || data.Length < 24) return false;
-			if (data[0] == 0x89 && data[1] == (byte)'P' && data[2] == (byte)'N' && data[3] == (byte)'G')
-			{
-				width = BigEndian(data, 16, 4);
-				height = BigEndian(data, 20, 4);
-				return true;
-			}
-			if (data[0] == 0xFF && data[1] == 0xD8)
-			{
-				int i = 2;
-				while (i + 9 < data.Length && data[i] == 0xFF)
-				{
-					byte marker = data[i + 1];
-					int len = BigEndian(data, i + 2, 2);
-					if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
-					{
-						height = BigEndian(data, i + 5, 2);
-						width = BigEndian(data, i + 7, 2);
-						return true;
-					}
-					i += 2 + len;
-				}
-			}
-			return false;
+			if (data == null || data.Length < 24 || data[0] != 0x89 || data[1] != (byte)'P' || data[2] != (byte)'N' || data[3] != (byte)'G')
+				return;
+			width = BigEndian(data, 16);
+			height = BigEndian(data, 20);
 		}
 
-		static int BigEndian(byte[] d, int at, int count)
-		{
-			int v = 0;
-			for (int i = 0; i < count; i++) v = (v << 8) | d[at + i];
-			return v;
-		}
+		static int BigEndian(byte[] d, int at) => d[at] << 24 | d[at + 1] << 16 | d[at + 2] << 8 | d[at + 3];
 	}
 
 	public struct WebCamDevice
