@@ -101,6 +101,9 @@ public class JuggleTests
 		Assert.Equal(4, CurrentUserObject.instance.userInfoObj.total_points);
 		Assert.Equal("4", Text("Label_Total_Score"));
 		Assert.True(Shown("RankingList"));
+		Transform row = Phone.Find("Panel_ScrollView").transform.GetChild(0);
+		Assert.Equal("SinaWeibo Player", row.FindChild("Label_Fellow_Name").GetComponent<UILabel>().text);
+		Assert.Equal("4", row.FindChild("Label_Total_Score").GetComponent<UILabel>().text);
 
 		// the next round goes on from the server's total
 		phone.Do("click OnGoOnJuggleKickClicked", "wait 0.4", "click JuggleRestart");

@@ -84,6 +84,9 @@ public static partial class Scenes
 		Button(over, game, "OnShowRankingClicked");
 		Button(over, game, "OnShareRankingClicked");
 		juggle.RankingList = Obj("RankingList", juggle.RankingPanel, false);
+		Ranking list = juggle.RankingList.AddComponent<Ranking>();
+		list.Panel_ScrollView = Obj("Panel_ScrollView", juggle.RankingList);
+		list.Panel_ScrollView.AddComponent<UIScrollView>();
 		Button(juggle.RankingList, game, "OnGoOnJuggleKickClicked");
 		Button(juggle.RankingList, game, "OnSwitchGameClicked");
 
