@@ -67,6 +67,13 @@ public static class Program
 			foreach (Vuforia.TrackableBehaviour target in UnityEngine.Object.FindObjectsOfType<Vuforia.TrackableBehaviour>())
 				target.SetTracked(words[1] == "found");
 			break;
+		case "hold":
+			Find("ARCamera").transform.rotation = Quaternion.Euler(Number(words[1]), Number(words[2]), Number(words[3]));
+			break;
+		case "share":
+			cn.sharesdk.unity3d.AndroidUtils.HostCancelShare = words[1] == "cancel";
+			cn.sharesdk.unity3d.AndroidUtils.HostLoseShare = words[1] == "lost";
+			break;
 		case "trigger":
 		case "exit":
 			Collider ball = Find("Football(Clone)").GetComponent<Collider>();

@@ -212,17 +212,6 @@ public class HomepageTests
 	}
 
 	[Fact]
-	public void A_share_left_pending_before_login_is_credited_after_it()
-	{
-		using var phone = new Phone();
-		// a share's doubled points, stored when it started and never answered
-		PlayerPrefs.SetInt("s_p", 40);
-		PlayerPrefs.SetInt("s_t", 2);
-		Assert.Contains("points recovery call back, total score: 40", LogIn(phone));
-		Assert.False(PlayerPrefs.HasKey("s_p") || PlayerPrefs.HasKey("s_t"));
-	}
-
-	[Fact]
 	public void Buttons_open_their_scenes_and_the_play_button_fills_in_two_seconds()
 	{
 		using var phone = new Phone();

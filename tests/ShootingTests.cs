@@ -259,6 +259,23 @@ public class ShootingTests
 	}
 
 	[Fact]
+	public void A_share_left_pending_before_login_is_credited_after_it()
+	{
+		using Phone phone = Open();
+		Ready(phone, "Platform_First");
+		Round(phone, "goal", "down", "down", "down", "down", "down", "down", "down", "down", "down");
+		string log = phone.Do("share lost", "click Button_Right", "click Platform_First", "wait 1");
+		Assert.Contains("[sdk] share WeChat: ", log);
+		Assert.DoesNotContain("add points call back", log);
+
+		// the game started again: the stored login logs in and credits the doubled points
+		Assert.Contains("points recovery call back, total score: 20", phone.Do("load Homepage", "wait 3"));
+		Assert.False(PlayerPrefs.HasKey("s_p") || PlayerPrefs.HasKey("s_t"));
+		phone.Do("click HomeButtonClick", "wait 3", "track found", "wait 7", "click Button_Shooting", "wait 1");
+		Assert.Equal("20", Text("Label_Total_Score"));
+	}
+
+	[Fact]
 	public void Each_effect_plays_its_clip_and_returns_its_length()
 	{
 		using Phone phone = Open();

@@ -12,6 +12,8 @@ namespace cn.sharesdk.unity3d
 	{
 		// host: the player cancels the next share
 		public static bool HostCancelShare;
+		// host: the sharing app never answers the next share
+		public static bool HostLoseShare;
 
 		const int FriendCount = 45;
 		static readonly string[] platformNames = { "SinaWeibo", "TencentWeibo", "RenRen", "WeChat", "WeChatMoments", "QQ" };
@@ -112,6 +114,11 @@ namespace cn.sharesdk.unity3d
 
 		void Share(ShareResultEvent resultHandler)
 		{
+			if (HostLoseShare)
+			{
+				HostLoseShare = false;
+				return;
+			}
 			ResponseState state = HostCancelShare ? ResponseState.Cancel : ResponseState.Success;
 			HostCancelShare = false;
 			Answer(resultHandler == null ? null : new Action<ResponseState, Hashtable>(resultHandler), state, new Hashtable());
