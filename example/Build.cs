@@ -63,6 +63,16 @@ public static partial class Scenes
 		return icons;
 	}
 
+	// A game scene's ranking list, hidden: the game's Ranking over its scroll view.
+	static GameObject RankingList(GameObject panel)
+	{
+		GameObject list = Obj("RankingList", panel, false);
+		Ranking ranking = list.AddComponent<Ranking>();
+		ranking.Panel_ScrollView = Obj("Panel_ScrollView", list);
+		ranking.Panel_ScrollView.AddComponent<UIScrollView>();
+		return list;
+	}
+
 	// A button named after the method it calls on target (with itself as the argument).
 	static GameObject Button(GameObject parent, GameObject target, string function, string name = null, bool active = true)
 	{

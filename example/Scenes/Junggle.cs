@@ -83,10 +83,7 @@ public static partial class Scenes
 		juggle.Texture_Fellow = Add<UITexture>(over, "Texture_Fellow").gameObject;
 		Button(over, game, "OnShowRankingClicked");
 		Button(over, game, "OnShareRankingClicked");
-		juggle.RankingList = Obj("RankingList", juggle.RankingPanel, false);
-		Ranking list = juggle.RankingList.AddComponent<Ranking>();
-		list.Panel_ScrollView = Obj("Panel_ScrollView", juggle.RankingList);
-		list.Panel_ScrollView.AddComponent<UIScrollView>();
+		juggle.RankingList = RankingList(juggle.RankingPanel);
 		Button(juggle.RankingList, game, "OnGoOnJuggleKickClicked");
 		Button(juggle.RankingList, game, "OnSwitchGameClicked");
 

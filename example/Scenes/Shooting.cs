@@ -169,10 +169,7 @@ public static partial class Scenes
 		game.Texture_Fellow = Add<UITexture>(over, "Texture_Fellow").gameObject;
 		Button(over, main, "OnShowRankingClicked");
 		Button(over, main, "OnShareRankingClicked");
-		game.RankingList = Obj("RankingList", game.RankingPanel, false);
-		Ranking list = game.RankingList.AddComponent<Ranking>();
-		list.Panel_ScrollView = Obj("Panel_ScrollView", game.RankingList);
-		list.Panel_ScrollView.AddComponent<UIScrollView>();
+		game.RankingList = RankingList(game.RankingPanel);
 		Button(game.RankingList, main, "OnGoOnShootingClicked");
 
 		// An Animation with one-second clips of these names.
