@@ -91,5 +91,12 @@ public class HelperTests
 		Assert.Equal("tok", points.GetProperty("currentToken").GetString());
 		Assert.Equal(70, points.GetProperty("points").GetInt32());
 		TORMENEX_Football_Interface.current_token = string.Empty;
+
+		// every call to the server goes over TLS
+		foreach (string url in new[] { TORMENEX_Football_Interface.URL_Login_In(), TORMENEX_Football_Interface.URL_Login_Out(),
+			TORMENEX_Football_Interface.URL_Ranking(0, 6, 1), TORMENEX_Football_Interface.URL_AddPoints(), TORMENEX_Football_Interface.URL_LuckyDraw(),
+			TORMENEX_Football_Interface.URL_Discard_Prize(), TORMENEX_Football_Interface.URL_Available_Prize(),
+			TORMENEX_Football_Interface.URL_LuckyContact(), TORMENEX_Football_Interface.URL_SynFriends(), TORMENEX_Football_Interface.URL_GetMasks() })
+			Assert.StartsWith("https://game-server.example/service/", url);
 	}
 }

@@ -12,6 +12,9 @@ using Xunit;
 public sealed class Phone : IDisposable
 {
 	static bool registered;
+	// The server's TLS certificate, which the phone trusts.
+	static readonly string certFile = Path.Combine(AppContext.BaseDirectory, "game-server.pem");
+	static Phone() => File.WriteAllText(certFile, GameServer.Server.Certificate.ExportCertificatePem());
 	readonly TextWriter console = Console.Out;
 	readonly StringWriter output = new StringWriter();
 	int read;
@@ -27,8 +30,10 @@ public sealed class Phone : IDisposable
 		HintMessageObject.instance.DataLoaded = false;
 		LoadingSequencerObject.instance.seneName = string.Empty;
 		TORMENEX_Football_Interface.current_token = string.Empty;
+		Environment.SetEnvironmentVariable("SSL_CERT_FILE", certFile);
 		Server = GameServer.Server.Start(0, settings ?? new GameServer.Settings());
 		Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + Server.Port);
+		Environment.SetEnvironmentVariable("https_proxy", "http://127.0.0.1:" + Server.TlsPort);
 		Console.SetOut(output);
 		if (!registered)
 			Scenes.Register();
@@ -56,6 +61,12 @@ public sealed class Phone : IDisposable
 		string news = all.Substring(read);
 		read = all.Length;
 		return news;
+	}
+
+	// The phone's network goes down (every call to the server refused) or comes back.
+	public void Network(bool up)
+	{
+		Environment.SetEnvironmentVariable("https_proxy", "http://127.0.0.1:" + (up ? Server.TlsPort : 1));
 	}
 
 	public static GameObject Find(string name)

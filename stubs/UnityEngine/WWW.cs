@@ -6,21 +6,40 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Http.Headers;
+using System.Net.Security;
+using System.Security.Cryptography.X509Certificates;
 using System.Text;
 
 namespace UnityEngine
 {
 	public sealed class WWW
 	{
-		// One client for the process; it obeys the http_proxy environment setting, read at each request.
-		static readonly HttpClient client = new HttpClient(new HttpClientHandler { Proxy = new EnvironmentProxy(), UseProxy = true });
+		// One client for the process; it obeys the http_proxy and https_proxy environment settings, read at each request.
+		static readonly HttpClient client = new HttpClient(new HttpClientHandler { Proxy = new EnvironmentProxy(), UseProxy = true, ServerCertificateCustomValidationCallback = Trusted });
 
 		sealed class EnvironmentProxy : IWebProxy
 		{
-			static string Setting() => Environment.GetEnvironmentVariable("http_proxy") ?? Environment.GetEnvironmentVariable("HTTP_PROXY");
+			static string Setting(Uri destination)
+			{
+				string name = destination.Scheme + "_proxy";
+				return Environment.GetEnvironmentVariable(name) ?? Environment.GetEnvironmentVariable(name.ToUpperInvariant());
+			}
 			public ICredentials Credentials { get; set; }
-			public Uri GetProxy(Uri destination) => string.IsNullOrEmpty(Setting()) ? destination : new Uri(Setting());
-			public bool IsBypassed(Uri host) => string.IsNullOrEmpty(Setting());
+			public Uri GetProxy(Uri destination) => string.IsNullOrEmpty(Setting(destination)) ? destination : new Uri(Setting(destination));
+			public bool IsBypassed(Uri host) => string.IsNullOrEmpty(Setting(host));
+		}
+
+		// As a phone with a certificate installed: the system's roots, and the certificates of SSL_CERT_FILE
+		// as it is set now (the runtime reads it only from the environment it started with). The name must match.
+		static bool Trusted(HttpRequestMessage request, X509Certificate2 certificate, X509Chain chain, SslPolicyErrors errors)
+		{
+			string file = Environment.GetEnvironmentVariable("SSL_CERT_FILE");
+			if (errors != SslPolicyErrors.RemoteCertificateChainErrors || string.IsNullOrEmpty(file))
+				return errors == SslPolicyErrors.None;
+			using X509Chain installed = new X509Chain();
+			installed.ChainPolicy.TrustMode = X509ChainTrustMode.CustomRootTrust;
+			installed.ChainPolicy.CustomTrustStore.ImportFromPemFile(file);
+			return installed.Build(certificate);
 		}
 
 		readonly string url;

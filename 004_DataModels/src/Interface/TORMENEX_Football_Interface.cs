@@ -17,7 +17,7 @@ namespace Interface
 		//Login
 		public static string URL_Login_In()
 		{
-			string Url = "http://game-server.example/service/user!login.action";
+			string Url = "https://game-server.example/service/user!login.action";
 			return Url;
 		}
 		
@@ -40,7 +40,7 @@ namespace Interface
 		//Login out
 		public static string URL_Login_Out()
 		{
-			string Url = "http://game-server.example/service/user!logout.action?";
+			string Url = "https://game-server.example/service/user!logout.action?";
 			Url += "currentToken=" + current_token;
 			return Url;
 		}
@@ -49,7 +49,7 @@ namespace Interface
 		//Get the ranking message
 		public static string URL_Ranking(int page_no, int page_size, int flag_rankType)
 		{
-			string Url = "http://game-server.example/service/rank!view.action?";
+			string Url = "https://game-server.example/service/rank!view.action?";
 			Url += "currentToken=" + current_token 
 				+ "&rankTypeId=" + flag_rankType
 				+ "&index=" + page_no
@@ -64,7 +64,7 @@ namespace Interface
 		//Add Score
 		public static string URL_AddPoints()
 		{
-			string Url = "http://game-server.example/service/user!addPoints.action";
+			string Url = "https://game-server.example/service/user!addPoints.action";
 			return Url;
 		}
 		
@@ -81,7 +81,7 @@ namespace Interface
 		//luck draw
 		public static string URL_LuckyDraw()
 		{
-			string Url = "http://game-server.example/service/lottery!draw.action?";
+			string Url = "https://game-server.example/service/lottery!draw.action?";
 			Url += "currentToken=" + current_token;
 			return Url;
 		}
@@ -90,7 +90,7 @@ namespace Interface
 		//discard the prize
 		public static string URL_Discard_Prize()
 		{
-			string Url = "http://game-server.example/service/lottery!waste.action?";
+			string Url = "https://game-server.example/service/lottery!waste.action?";
 			Url += "currentToken=" + current_token;
 			return Url;
 		}
@@ -99,7 +99,7 @@ namespace Interface
 		//Available Prize
 		public static string URL_Available_Prize()
 		{
-			string Url = "http://game-server.example/service/lottery!rest.action?";
+			string Url = "https://game-server.example/service/lottery!rest.action?";
 			Url += "currentToken=" + current_token;
 			return Url;
 		}
@@ -108,7 +108,7 @@ namespace Interface
 		//Contact Info
 		public static string URL_LuckyContact()
 		{
-			string Url = "http://game-server.example/service/user!contact.action";
+			string Url = "https://game-server.example/service/user!contact.action";
 			return Url;
 		}
 
@@ -132,7 +132,7 @@ namespace Interface
 		//Syn Friends
 		public static string URL_SynFriends()
 		{
-			string Url = "http://game-server.example/service/user!importFriends.action";
+			string Url = "https://game-server.example/service/user!importFriends.action";
 			return Url;
 		}
 		
@@ -150,7 +150,7 @@ namespace Interface
 		//Mask
 		public static string URL_GetMasks()
 		{
-			string Url = "http://game-server.example/service/user!applereview.action";
+			string Url = "https://game-server.example/service/user!applereview.action";
 			return Url;
 		}
 		
