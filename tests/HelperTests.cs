@@ -1,10 +1,12 @@
 // Job 20: the helper calls of ToolObject, FormatObject and the request class.
 using System.Collections;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.Json;
 using FormatModelObject;
 using Interface;
+using NetWork;
 using UnityEngine;
 using Xunit;
 
@@ -67,6 +69,33 @@ public class HelperTests
 		Assert.Equal(Marshal.SizeOf(typeof(Sample)), bytes.Length);
 		Assert.Equal(sample, (Sample)FormatObject.FormatObj<Sample>(bytes));
 		Assert.Equal("hint", Encoding.UTF8.GetString(FormatObject.ParseObject("hint")));
+	}
+
+	[Fact]
+	public void Hint_messages_parse_from_a_list_reply()
+	{
+		object list = new List<object>();
+		AdditionalObject none = null;
+		Assert.True(FormatObject.ParseObject(ObjectType.Hint, ref list, ref none, "{\"all_message\":[{\"load\":[{\"value\":\"go\"}]}]}"));
+		Dictionary<string, List<string>> messages = (Dictionary<string, List<string>>)((List<object>)list)[0];
+		Assert.Equal(new[] { "go" }, messages["load"]);
+	}
+
+	sealed class Back : IBack
+	{
+		public string Result;
+		public void LoadingDidFinished() { Result = "finished"; }
+		public void DidFailWithError(string error) { Result = error; }
+	}
+
+	[Fact]
+	public void A_reply_that_is_not_json_is_reported_as_a_failure()
+	{
+		using Phone phone = new Phone();
+		Back back = new Back();
+		IEnumerator request = NetworkHelper.GetDataFromURL("https://game-server.example/service/notice.png", ObjectType.UnHandled, null, null, back);
+		while (request.MoveNext()) { }
+		Assert.Equal("-1", back.Result);
 	}
 
 	[Fact]

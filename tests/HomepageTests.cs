@@ -294,7 +294,7 @@ public class HomepageTests
 		ShareSDK.close();
 		string log = phone.Do("wait 0.1");
 		foreach (string line in new[] { "setGameObject ShareTool", "initSDK key", "setPlatformConfig QQ", "authorize QQ", "isValid QQ",
-			"getFriends QQ page 1 size 30", "share WeChat: hi", "share QQ: both", "share SinaWeibo: both", "onekeyShare: view", "removeAccount QQ", "stopSDK" })
+			"getFriends QQ page 1 size 30", "share WeChat: hi", "share QQ: both", "share SinaWeibo: both", "share QQ: view", "removeAccount QQ", "stopSDK" })
 			Assert.Contains("[sdk] " + line, log);
 		Assert.Equal(ResponseState.Success, authorized);
 		Assert.Equal(ResponseState.Success, shared);

@@ -3,7 +3,8 @@ using System.IO;
 using System.Text.RegularExpressions;		//正规表达式
 
 /// <summary>
-/// Static helpers with no state; every method can be called from any script without an instance.
+/// Static helpers, with no state but RandomValue's generator; every method can be called from any
+/// script without an instance.
 /// </summary>
 public class ToolObject
 {
@@ -37,8 +38,7 @@ public class ToolObject
 	//判断输入字符串是否是Email格式(正则表达式验证) 例如: abc-8._+def@19d-8.example 符合正则表达式的规则
 	public static bool Check_Email(string email)
 	{
-		// The pattern is not anchored, so the check passes if any part of the string matches.
-		string pattern = "\\w+([-+.]\\w+)*@\\w+([-.]\\w+)*\\.\\w+([-.]\\w+)*";
+		string pattern = "^\\w+([-+.]\\w+)*@\\w+([-.]\\w+)*\\.\\w+([-.]\\w+)*$";
 		return IsMatch_Regulation(pattern, email);
 	}
 
@@ -47,14 +47,14 @@ public class ToolObject
 	{
 		// Anchored at both ends, so the whole input must be 11 characters with a leading 1, e.g.
 		// 13500000000.
-		string pattern = @"^1[3|4|5|6|7|8|9][0-9]{9}$";
+		string pattern = @"^1[3456789][0-9]{9}$";
 		return IsMatch_Regulation(pattern, mobile);
 	}
 
 	//判断输入字符串是否国内固定电话号码(正则表达式验证)
 	public static bool Check_Tel(string tel)
 	{
-		string pattern = @"^\d{3}-\d{8}|\d{4}-\d{7,8}$";
+		string pattern = @"^(\d{3}-\d{8}|\d{4}-\d{7,8})$";
 		return IsMatch_Regulation(pattern, tel);
 	}
 
@@ -92,11 +92,12 @@ public class ToolObject
 		}
 	}
 	
+	// One generator for every call: fresh ones seeded from the clock in quick succession repeat a value.
+	static System.Random rm = new System.Random();
+
 	//取值为: min, max
 	public static int RandomValue(int min, int max)
 	{
-		System.Random rm = new System.Random(unchecked((int)System.DateTime.Now.Ticks));
-		
 		// Next excludes its upper bound, so max + 1 makes max reachable. Next throws if min is
 		// greater than max + 1.
 		int valve = rm.Next(min, max + 1);

@@ -92,6 +92,12 @@ public class FormatObject
 		{
 		case ObjectType.Hint:
 			Dictionary<string, List<string> > dictionary_obj = obj as Dictionary<string, List<string> >;
+			// A list item comes with no object: it gets its own, as a Ranking item does.
+			if(dictionary_obj == null)
+			{
+				dictionary_obj = new Dictionary<string, List<string> >();
+				obj = dictionary_obj;
+			}
 			int message_length = 13;
 			List<string> list_name = new List<string>(message_length);
 			list_name.Add("load");
@@ -292,7 +298,7 @@ public class FormatObject
 		if(obj is List<object>)
 		{
 			// more than one
-			ParseObject(objType, ref obj, ref additional, jsonObj);
+			return ParseObject(objType, ref obj, ref additional, jsonObj);
 		}
 		else
 		{

@@ -317,10 +317,14 @@ namespace NetWork
 		/// <summary>
 		/// 通过返回值获取操作结果.
 		/// </summary>
-		/// <returns>0 正常 ，非零 错误</returns>
+		/// <returns>0 正常 ，非零 错误 (-1: 返回的不是 JSON)</returns>
 		/// <param name="jsonObj">Json object.</param>
 		private static int GetResult(JSONObject jsonObj)
 		{
+			if(jsonObj == null)
+			{
+				return -1;
+			}
 			int resultCode = 0;
 			if(jsonObj.ContainsKey("errorCode"))
 			{

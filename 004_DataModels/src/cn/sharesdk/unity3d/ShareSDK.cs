@@ -185,7 +185,7 @@ namespace cn.sharesdk.unity3d {
             if(Application.platform == RuntimePlatform.IPhonePlayer) {
             }
             else if(Application.platform == RuntimePlatform.Android) {
-                AndroidUtils.getInstance().onekeyShare(content, resultHandler);
+                AndroidUtils.getInstance().share((int)type, content, resultHandler);
             }
 		}
 
