@@ -313,8 +313,12 @@ public class ShootingTests
 		phone.Start("Shooting");
 		phone.Do("wait 0.5", "track found", "wait 1.5");
 		Transform ball = Phone.Find("Football(Clone)").transform, shadow = Phone.Find("Shadow").transform;
-		Assert.True(ball.position.y > 0.3f);
+		Assert.True(ball.position.y > 3);   // too high for a shadow
 		Assert.Equal((ball.position.x, 0f, ball.position.z), (shadow.position.x, shadow.position.y, shadow.position.z));
+		Assert.Equal(Vector3.zero, shadow.localScale);
+		ball.position = new Vector3(0, 1.5f, 1);
+		phone.Do("wait 0.02");
+		Assert.True(ball.position.y > 0.3f);
 		Assert.Equal(1 - ball.position.y / 3, shadow.localScale.x, 3);
 		Assert.False(Shown("Label_PortraitScreen"));
 		Phone.Find("ARCamera").transform.rotation = Quaternion.Euler(60, 0, 90);
