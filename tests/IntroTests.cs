@@ -59,6 +59,8 @@ public class IntroTests
 		phone.Do("drag Page_2 -100", "wait 0.5", "drag Page_3 -100", "wait 0.5");
 		Assert.Equal(-3 * Screen.width, pages.localPosition.x, 1);
 		Assert.Null(GameObject.Find("PageNumbers"));
+		phone.Do("drag Page_4 -100", "wait 0.5");   // no page after the last
+		Assert.Equal(-3 * Screen.width, pages.localPosition.x, 1);
 		Assert.Equal(0, PlayerPrefs.GetInt("load_once"));
 		Assert.Contains("[scene] Homepage", phone.Do("click OnClick_GameStart"));
 		Assert.Equal(1, PlayerPrefs.GetInt("load_once"));

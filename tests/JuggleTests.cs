@@ -156,5 +156,8 @@ public class JuggleTests
 		ChangeGameInitialize change = UnityEngine.Object.FindObjectsOfType<ChangeGameInitialize>()[0];
 		Assert.False(change.GO_ScanPage.activeSelf);
 		Assert.True(change.GO_SelectPage.activeSelf);
+
+		phone.Do("load Junggle");
+		Assert.Contains("[scene] Loading_Sequencer", phone.Do("click Back"));   // at once, before the camera runs
 	}
 }

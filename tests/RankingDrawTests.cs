@@ -104,7 +104,11 @@ public class RankingDrawTests
 	public void Second_page_rows_are_named_and_placed_from_position_7_on()
 	{
 		using Phone phone = LoggedIn(null, "Friend 1", "Other 1", "Friend 2", "Other 2", "Friend 3", "Other 3", "Friend 4", "Other 4");
-		phone.Do("click Bar_Ranking", "wait 1", "drag item_ranking_3 -200", "wait 1");
+		phone.Do("click Bar_Ranking", "wait 1");
+		phone.Network(false);
+		phone.Do("drag item_ranking_3 -200", "wait 1");   // the page's request fails; a later drag asks again
+		phone.Network(true);
+		phone.Do("drag item_ranking_3 -200", "wait 1");
 		Transform list = Phone.Find("Panel_ScrollView").transform;
 		Assert.Equal(9, list.childCount);
 		for (int i = 0; i < 9; i++)
@@ -132,7 +136,11 @@ public class RankingDrawTests
 		phone.Do("click OnPickupPrizeClicked");
 		Assert.Equal(UIInput.KeyboardType.EmailAddress, Phone.Find("Input_Contac_Info").GetComponent<UIInput>().keyboardType);
 		Assert.Equal("请输入您的电子邮箱地址", Label("Input_Contac_Info/Label"));
-		string log = phone.Do("input Input_Contac_Info fan@mail.example", "click OnSubmitClicked", "wait 1");
+		phone.Network(false);
+		phone.Do("input Input_Contac_Info fan@mail.example", "click OnSubmitClicked", "wait 1");
+		Assert.Equal("fan@mail.example", Label("Input_Contac_Info/Label"));   // the form stays, to send again
+		phone.Network(true);
+		string log = phone.Do("click OnSubmitClicked", "wait 1");
 		Assert.Contains("data:->", log);
 		Assert.False(Shown("Panel_Lucky_Contact"));
 		Assert.StartsWith("主办方将在10个工作日内", Label("Label_Submit_Success"));
@@ -190,7 +198,7 @@ public class RankingDrawTests
 	}
 
 	[Fact]
-	public void Lucky_draw_form_refuses_a_wrong_email_without_a_request()
+	public void Lucky_draw_form_refuses_a_wrong_email_without_a_request_and_keeps_one_that_could_not_be_sent()
 	{
 		using Phone phone = LoggedIn(new GameServer.Settings { Seed = 1 });
 		Earn(phone, 100);
@@ -199,6 +207,14 @@ public class RankingDrawTests
 		Assert.DoesNotContain("data:->", log);
 		Assert.True(Shown("Panel_Lucky_Contact"));
 		Assert.Equal("您的输入有误，请重新输入！", Label("Input_Contac_Info/Label"));
+
+		phone.Network(false);
+		phone.Do("input Input_Contac_Info fan@mail.example", "click OnSubmitClicked", "wait 1");
+		Assert.Equal("fan@mail.example", Label("Input_Contac_Info/Label"));
+		phone.Network(true);
+		phone.Do("click OnSubmitClicked", "wait 1");
+		Assert.False(Shown("Panel_Lucky_Contact"));
+		Assert.StartsWith("主办方将在10个工作日内", Label("Panel_LuckyDraw/Panel_Submit_Success/Label_Submit_Success"));
 	}
 
 	[Fact]

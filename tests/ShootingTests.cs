@@ -77,6 +77,35 @@ public class ShootingTests
 	}
 
 	[Fact]
+	public void Points_that_fail_to_reach_the_server_are_sent_again_after_a_pause()
+	{
+		using Phone phone = Open();
+		Ready(phone, "Platform_First");
+		Round(phone, "goal", "down", "down", "down", "down", "down", "down", "down", "down", "down");
+		phone.Network(false);
+		string log = phone.Do("click Button_Left", "wait 2");
+		Assert.Single(log.Split('\n'), line => line == "DoAddPoints");
+		phone.Network(true);
+		Assert.Contains("add points call back, total score: 10", phone.Do("wait 4"));
+	}
+
+	[Fact]
+	public void A_guest_round_is_credited_by_a_login_from_the_result_box_and_dropped_if_it_is_cancelled()
+	{
+		using Phone phone = Open();
+		Ready(phone, "Platform_First");
+		phone.Do("click OnUserHeadClicked", "click OnLogoutClicked", "wait 1");
+		Round(phone, "goal", "down", "down", "down", "down", "down", "down", "down", "down", "down");
+		phone.Do("click Button_Right", "click MaskView", "wait 1");
+		Assert.Equal("0", Text("Label_Total_Score"));
+
+		Round(phone, "goal", "goal", "down", "down", "down", "down", "down", "down", "down", "down");
+		Assert.Equal("2", Text("Label_Count_Hit"));
+		string log = phone.Do("click Button_Right", "click Platform_First", "wait 1");
+		Assert.Contains("add points call back, total score: 20", log);
+	}
+
+	[Fact]
 	public void The_keeper_dives_to_the_zone_of_the_3x3_grid_that_the_ball_enters()
 	{
 		using Phone phone = Open();

@@ -88,7 +88,7 @@ public class AudiosController : MonoBehaviour {
 
 	public void PauseAudio() {
 		if (null != audio) {
-			audio_source.Stop();
+			audio_source.Pause();
 		}
 	}
 

@@ -1220,6 +1220,8 @@ public class GameController : MonoBehaviour {
 			}
 
 			count_left = 10;
+			// A login from here is not the login button's: LoginComplete credits the finished round.
+			user_login = false;
 			SetShootingLeftLabel(total_hit);
 			Popup_SharePanel();
 		}
@@ -1237,7 +1239,7 @@ public class GameController : MonoBehaviour {
 
 	/// <summary>
 	/// Logged-in players go back to the result dialog. Guests lose the finished round's points
-	/// unless they log in.
+	/// unless they log in (a login not from the login button came from the result dialog).
 	/// </summary>
 	public void OnShareCanceld(){
 		if(null != DataModels.CurrentUserObject.instance.userInfoObj){
@@ -1247,7 +1249,7 @@ public class GameController : MonoBehaviour {
 			SetSharePanelEnabled(false);
 			return;
 		}else{
-			if(count_left <= 0){
+			if(count_left <= 0 || !user_login){
 				ResetHitCount();
 				SetShootingLeftLabel(total_hit);
 				total_score = 0;

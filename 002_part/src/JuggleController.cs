@@ -201,6 +201,7 @@ public class JuggleController : MonoBehaviour
 	{
 		if(Input.GetKeyUp(KeyCode.Escape))
 		{
+			if(null != cameraTexture) cameraTexture.Stop();//关闭摄像机
 			DataModels.LoadingSequencerObject.instance.seneName = "Homepage"; 
 			Application.LoadLevel("Loading_Sequencer");
 		}
@@ -324,9 +325,8 @@ public class JuggleController : MonoBehaviour
 		
 		// A random spin magnitude from 0 up to 22 degrees per frame.
 		BallRotation = (ToolObject.RandomValue(0,100000) / 100000.0f) * 22;
-		// Time.time is a float, so an exact even value is almost never hit and the spin is nearly
-		// always positive.
-		BallRotation = Time.time % 2 == 0 ? -1 * BallRotation:BallRotation;
+		// Either way round, at random.
+		BallRotation = ToolObject.RandomValue(0,1) == 0 ? -1 * BallRotation:BallRotation;
 		
 		GameStart = true;
 		
@@ -479,7 +479,8 @@ public class JuggleController : MonoBehaviour
 	
 	public void Back(GameObject obj)
 	{
-		cameraTexture.Stop();//关闭摄像机
+		// No camera until WebCamera has its permission and device.
+		if(null != cameraTexture) cameraTexture.Stop();//关闭摄像机
 		
 		PlayerPrefs.SetInt("FromDianQiuGame",1);
 		
@@ -597,6 +598,7 @@ public class JuggleController : MonoBehaviour
 	
 	public void OnSwitchGameClicked()
 	{
+		if(null != cameraTexture) cameraTexture.Stop();//关闭摄像机
 		PlayerPrefs.SetInt("FromDianQiuGame",1);
 		
 		DataModels.LoadingSequencerObject.instance.seneName = "Shooting"; 
@@ -663,6 +665,9 @@ public class JuggleController : MonoBehaviour
 				shareType = DataModels.ShareType.NewFootball;
 			}
 			
+			// A login from here is not the header button's: LoginComplete uploads the round's kicks.
+			user_login = false;
+			
 			Popup_SharePanel();
 		}
 		
@@ -701,9 +706,9 @@ public class JuggleController : MonoBehaviour
 		}
 		else
 		{
-			// A guest who backs out of the share or login step loses the round's points; rounds of
-			// rule_good or fewer keep the displayed total.
-			if (juggle_count > rule_good)
+			// A guest who backs out of the share or login step loses the round's points; rounds
+			// under rule_good keep the displayed total.
+			if (juggle_count >= rule_good)
 			{
 				total_score = 0;
 				SetTotalScoreLabel(0);

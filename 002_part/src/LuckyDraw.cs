@@ -204,7 +204,6 @@ public class LuckyDraw : MonoBehaviour, IBack {
 			
 			request_item = RequestItem.DoLuckyContact;
 			DoLuckyContact(is_telephone ? string.Empty : entered_text, is_telephone ? entered_text : string.Empty);
-			SetLuckyContactPanelEnabled(false);
 			
 			YumSendCount.YumSendMesg("抽奖-提交信息成功");
 		}
@@ -491,6 +490,10 @@ public class LuckyDraw : MonoBehaviour, IBack {
 	{
 		Debug.Log("error code: "+error);
 		ToolObject.StopActivityIndicator();
+		// The contact form stays open with the entry, to be sent again.
+		if (request_item==RequestItem.DoLuckyContact) {
+			ShowNetworkErrorMessage();
+		}
 	}
 
 	public void LoadingDidFinished ()
@@ -519,6 +522,7 @@ public class LuckyDraw : MonoBehaviour, IBack {
 		case RequestItem.DoDiscardPrize:
 			break;
 		case RequestItem.DoLuckyContact:
+			SetLuckyContactPanelEnabled(false);
 			SetSubmitResult();
 			break;
 		default:

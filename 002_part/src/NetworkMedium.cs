@@ -106,7 +106,7 @@ public class NetworkMedium : MonoBehaviour,IBack {
 			break;
 		case RequestItem.DoAddPoints:
 			//reload
-			DoAddPoints(event_id, score_to_syn);
+			StartCoroutine(ReloadAddPoints());
 			break;
 		case RequestItem.SynFriends:
 			if (null!=delegateObject) {
@@ -116,6 +116,13 @@ public class NetworkMedium : MonoBehaviour,IBack {
 		default:
 			break;
 		}
+	}
+
+	// Sends the points again a few seconds after a failure, not at once: an unreachable server
+	// would otherwise be asked every frame.
+	IEnumerator ReloadAddPoints() {
+		yield return new WaitForSeconds(5f);
+		DoAddPoints(event_id, score_to_syn);
 	}
 
 	public void LoadingDidFinished ()

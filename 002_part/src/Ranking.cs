@@ -128,12 +128,12 @@ public class Ranking : MonoBehaviour, IBack {
 		if (obj.name.Contains("Friend"))
 		{
 			rank_type = 2;
-			mobileName = "排行榜-全球排行" ;
+			mobileName = "排行榜-好友排行" ;
 		}
 		else if (obj.name.Contains("Global"))
 		{
 			rank_type = 1;
-			mobileName = "排行榜-好友排行" ;
+			mobileName = "排行榜-全球排行" ;
 		}
 
 		Buttons_RankingList[0].SetActive(!show_friend_ranking);
@@ -300,6 +300,8 @@ public class Ranking : MonoBehaviour, IBack {
 		
 		ToolObject.StopActivityIndicator();
 		SetLoadingActivityIndicatorEnabled(false);
+		// The request is over: a later drag may ask again.
+		syn_end = true;
 	}
 	
 	public void LoadingDidFinished()

@@ -755,7 +755,6 @@ public class Redirection : MonoBehaviour, IBack
 		request_item = RequestItem.LuckyContact;
 
 		DoLuckyContact(by_mobile ? string.Empty : content, by_mobile ? content : string.Empty);		
-		SetLuckyContactPanelEnabled(false);
 	}
 	
 	void SetKeyboardType(bool emailType = true)
@@ -1120,6 +1119,9 @@ public class Redirection : MonoBehaviour, IBack
 	public void DidFailWithError(string error)
 	{
 		ToolObject.StopActivityIndicator();
+		// The contact form stays open with the entry, to be sent again.
+		if(request_item == RequestItem.LuckyContact)
+			ShowNetworkErrorMessage();
 	}
 	public void LoadingDidFinished()
 	{
@@ -1131,6 +1133,7 @@ public class Redirection : MonoBehaviour, IBack
 			break;
 			
 		case RequestItem.LuckyContact:
+			SetLuckyContactPanelEnabled(false);
 			SetSubmitResult();
 			break;
 			

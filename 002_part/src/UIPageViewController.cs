@@ -55,6 +55,9 @@ public class UIPageViewController : MonoBehaviour {
 		// can't go right anymore.
 		if(0 == index && direction == PageScrolling.Right)
 			return;
+		// nor left past the last page.
+		if(Views.Length - 1 <= index && direction == PageScrolling.Left)
+			return;
        
 
 		if(direction == PageScrolling.Left)

@@ -36,6 +36,7 @@ namespace UnityEngine
 			end = Math.Max(end, Host.time + oneShot.length);
 		}
 		public void Stop() => end = double.MinValue;
+		public void Pause() => end = double.MinValue;
 
 		internal void Activated(bool active)
 		{
