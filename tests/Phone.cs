@@ -1,5 +1,5 @@
 // Runs the game in this process through the host example's commands: a fresh engine, fresh game
-// singletons and a stand-in game server of its own, reached through http_proxy as the host is.
+// singletons and a stand-in game server of its own, reached through http_proxy and https_proxy as the host is.
 using System;
 using System.IO;
 using DataModels;
