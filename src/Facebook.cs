@@ -164,7 +164,7 @@ public class Facebook : MonoBehaviour {
 				middleObj.gameObject = uitexture.gameObject;
 
 				// The avatar loads asynchronously; the item shows before its image arrives.
-				StartCoroutine(NetworkHelper.DownloadAsset(friend.image_url, AssetType.IMAGE, middleObj));
+				StartCoroutine(NetworkHelper.DownloadAsset(friend.image_url, AssetType.AT_UITexture, middleObj));
 			}
 		}
 		

@@ -216,7 +216,7 @@ public class GameController : MonoBehaviour {
 
 	public GameObject Panel_ShareSuccess;
 
-	private DataModels.ShareType shareType = DataModels.ShareType.INVALID;
+	private DataModels.ShareType shareType = DataModels.ShareType.None;
 	
 	public ShareTool Share_Tool;
 
@@ -818,7 +818,7 @@ public class GameController : MonoBehaviour {
 	private void Popup_SharePanel(){
 		// Only a ranking share leaves the mask tap inert. Other shares let a tap on the mask
 		// cancel.
-		SetShootingDisabled(true, DataModels.ShareType.SHARE_RANKING == shareType);
+		SetShootingDisabled(true, DataModels.ShareType.InviteFriend == shareType);
 		SetSharePlatformAvailableIcons();
 		SetPlatFormSelectTitle();
 		SetSharePanelEnabled(true);
@@ -1165,7 +1165,7 @@ public class GameController : MonoBehaviour {
 		}
 		SetOverRankPanelEnabled(false);
 		SetRankingEnabled(false);
-		shareType = DataModels.ShareType.SHARE_RANKING;
+		shareType = DataModels.ShareType.InviteFriend;
 		Popup_SharePanel();
 	}
 
@@ -1214,7 +1214,7 @@ public class GameController : MonoBehaviour {
 		else if(obj.name.Equals("Button_Right")){
 			//share
 			if(null != t_userInfoObj){
-				shareType = DataModels.ShareType.SHARE_OF_SCORE;
+				shareType = DataModels.ShareType.NewFootball;
 				
 				YumSendCount.YumSendMesg("射门结束-分享");
 			}
@@ -1231,7 +1231,7 @@ public class GameController : MonoBehaviour {
 		if(!NetworkReachable()){
 			return;
 		}
-		shareType = DataModels.ShareType.SHARE_OF_SCORE;
+		shareType = DataModels.ShareType.NewFootball;
 		Popup_SharePanel();
 	}
 
@@ -1401,14 +1401,14 @@ public class GameController : MonoBehaviour {
 			}else{
 				string t_share_copy = "完美的射门！冲出亚洲就靠我了！美味餐厅“K球吧”实景增强足球手游，随时享受颠球和射门乐趣！还能赚积分、抽取智能手机、平板电脑等丰厚大礼！即刻体验：http://m.brand.example/football/feeds/index.html";
 				switch(shareType){
-				case DataModels.ShareType.SHARE_OF_SCORE:
+				case DataModels.ShareType.NewFootball:
 					if(null != DataModels.CurrentUserObject.instance.userInfoObj){
 						t_share_copy = DataModels.CurrentUserObject.instance.maskObj.disable_share_copywriting ? 
 							"完美的射门！冲出亚洲就靠我了！快来下载美味餐厅“K球吧”实景增强足球游戏 ，随身携带的绿荫球场！即刻体验：http://m.brand.example/football/feeds/index.html" 
 							: "完美的射门！冲出亚洲就靠我了！美味餐厅“K球吧”实景增强足球手游，随时享受颠球和射门乐趣！还能赚积分、抽取智能手机、平板电脑等丰厚大礼！即刻体验：http://m.brand.example/football/feeds/index.html";
 					}
 					break;
-				case DataModels.ShareType.SHARE_RANKING:
+				case DataModels.ShareType.InviteFriend:
 					t_share_copy = "哥玩的不是足球，是球技…美味餐厅“K球吧”，实景增强足球手游，劲爆射门、实景颠球、周周有奖，等你展身手！即刻体验： http://m.brand.example/football/feeds/index.html";
 					break;
 				default:
@@ -1537,7 +1537,7 @@ public class GameController : MonoBehaviour {
 		YumSendCount.YumSendMesg("分享成功");
 
 		switch(shareType){
-		case DataModels.ShareType.SHARE_OF_SCORE:
+		case DataModels.ShareType.NewFootball:
 			// A result containing "cancel" still credits the round's base points. Any other result
 			// counts as shared and credits double.
 			int t_count = error.Contains("cancel") ? score_perHit*count_hit : 2*score_perHit*count_hit;
@@ -1545,7 +1545,7 @@ public class GameController : MonoBehaviour {
 			SetShareSuccessPanelEnabled(true, !(error.Contains("cancel")));
 			SetShootingSuccessPanelEnabled(true);
 			break;
-		case DataModels.ShareType.SHARE_RANKING:
+		case DataModels.ShareType.InviteFriend:
 			SetOverRankPanelEnabled(true, false);
 			SetRankingEnabled(true);
 			break;
@@ -1657,7 +1657,7 @@ public class GameController : MonoBehaviour {
 		}
 
 		if(NetMedium){
-			NetMedium.request_item = DataModels.RequestItem.USER_LOGIN;
+			NetMedium.request_item = DataModels.RequestItem.DoLogin;
 			NetMedium.DoLogin(platform_value, user.user_id, user.user_name, user.image_url);
 		}
 	}
@@ -1696,7 +1696,7 @@ public class GameController : MonoBehaviour {
 	private void User_AddPoints(int points){
 		Debug.Log("User_AddPoints");
 		if(NetMedium){
-			NetMedium.request_item = DataModels.RequestItem.USER_ADD_POINTS;
+			NetMedium.request_item = DataModels.RequestItem.DoAddPoints;
 			// The first argument is passed to the server unchanged with every points request made
 			// here.
 			NetMedium.DoAddPoints(2, points);
@@ -1888,7 +1888,7 @@ public class GameController : MonoBehaviour {
 			if(!string.IsNullOrEmpty(t_curuser.image_url) && null != Texture_Cur_User){
 				NetWork.Custom_GameObject obj = new NetWork.Custom_GameObject(string.Empty);
 				obj.gameObject = Texture_Cur_User;
-				StartCoroutine(NetWork.NetworkHelper.DownloadAsset(t_curuser.image_url, NetWork.AssetType.IMAGE, obj));
+				StartCoroutine(NetWork.NetworkHelper.DownloadAsset(t_curuser.image_url, NetWork.AssetType.AT_UITexture, obj));
 			}
 
 			if(Label_Fellow_Name){
@@ -1905,7 +1905,7 @@ public class GameController : MonoBehaviour {
 			if(!string.IsNullOrEmpty(t_userinfo.over_fellow.image_url) && null != Texture_Fellow){
 				NetWork.Custom_GameObject obj = new NetWork.Custom_GameObject(string.Empty);
 				obj.gameObject = Texture_Fellow;
-				StartCoroutine(NetWork.NetworkHelper.DownloadAsset(t_userinfo.over_fellow.image_url, NetWork.AssetType.IMAGE, obj));
+				StartCoroutine(NetWork.NetworkHelper.DownloadAsset(t_userinfo.over_fellow.image_url, NetWork.AssetType.AT_UITexture, obj));
 			}
 
 			if(animator_levelup){
@@ -1961,7 +1961,7 @@ public class GameController : MonoBehaviour {
 		if(!string.IsNullOrEmpty(t_user.image_url) && null != Texture_Head){
 			NetWork.Custom_GameObject t_obj = new NetWork.Custom_GameObject(string.Empty);
 			t_obj.gameObject = Texture_Head;
-				StartCoroutine(NetWork.NetworkHelper.DownloadAsset(t_user.image_url, NetWork.AssetType.IMAGE, t_obj));
+				StartCoroutine(NetWork.NetworkHelper.DownloadAsset(t_user.image_url, NetWork.AssetType.AT_UITexture, t_obj));
 		}
 
 		if(null != LoginButton){
@@ -1978,7 +1978,7 @@ public class GameController : MonoBehaviour {
 
 
 		if(NetMedium){
-			NetMedium.request_item = DataModels.RequestItem.USER_LOGIN_OUT;
+			NetMedium.request_item = DataModels.RequestItem.DoLoginOut;
 			NetMedium.DoLoginOut();
 		}
 	}

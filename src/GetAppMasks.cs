@@ -23,7 +23,7 @@ public class GetAppMasks : MonoBehaviour, IBack
 	
 	private void DoGetMasks()
 	{
-		StartCoroutine(NetworkHelper.GetDataFromURL(TORMENEX_Football_Interface.URL_GetMasks(), FormatModelObject.ObjectType.GetHomeMasks, masks, null,this));
+		StartCoroutine(NetworkHelper.GetDataFromURL(TORMENEX_Football_Interface.URL_GetMasks(), FormatModelObject.ObjectType.AppMasks, masks, null,this));
 	}
 	
 	public void DidFailWithError(string error)

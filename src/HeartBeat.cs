@@ -145,7 +145,7 @@ public class HeartBeat : MonoBehaviour, IBack
 		StartCoroutine(NetworkHelper.PostJSONDataToURL(TORMENEX_Football_Interface.URL_Login_In(),
 		                                               TORMENEX_Football_Interface.Login(platform_id,//the UI data is sent to the webservice
 														user_id,user_name,imgUrl,deviceHash),
-		                                               FormatModelObject.ObjectType.ReceiveUserInfo,
+		                                               FormatModelObject.ObjectType.UserInfo,
 		                                               userInfo,null,this)//we send the object UserInfo that will be received from the server
 		               );
 	}

@@ -1253,7 +1253,7 @@ public class JuggleController : MonoBehaviour
 		
 		if(NetMedium)
 		{
-			NetMedium.request_item = DataModels.RequestItem.Login;
+			NetMedium.request_item = DataModels.RequestItem.DoLogin;
 			NetMedium.DoLogin(platform,user.user_id,user.user_name,user.image_url);
 		}
 	}
@@ -1289,7 +1289,7 @@ public class JuggleController : MonoBehaviour
 		
 		if(NetMedium)
 		{
-			NetMedium.request_item = DataModels.RequestItem.Logout;
+			NetMedium.request_item = DataModels.RequestItem.DoLoginOut;
 			NetMedium.DoLoginOut();
 		}
 	}
@@ -1332,7 +1332,7 @@ public class JuggleController : MonoBehaviour
 		Debug.Log("User_AddPoints");
 		if(NetMedium)
 		{
-			NetMedium.request_item = DataModels.RequestItem.AddPoints;
+			NetMedium.request_item = DataModels.RequestItem.DoAddPoints;
 			NetMedium.DoAddPoints(1,points);
 		}
 	}
@@ -1458,7 +1458,7 @@ public class JuggleController : MonoBehaviour
 				NetWork.Custom_GameObject cgameObj = new NetWork.Custom_GameObject(string.Empty);
 				cgameObj.gameObject = Texture_Cur_User;
 				
-				StartCoroutine(NetWork.NetworkHelper.DownloadAsset(user.image_url, NetWork.AssetType.Image, cgameObj));
+				StartCoroutine(NetWork.NetworkHelper.DownloadAsset(user.image_url, NetWork.AssetType.AT_UITexture, cgameObj));
 			}
 			
 			if(Label_Fellow_Name)
@@ -1480,7 +1480,7 @@ public class JuggleController : MonoBehaviour
 				NetWork.Custom_GameObject cgameObj = new NetWork.Custom_GameObject(string.Empty);
 				cgameObj.gameObject = Texture_Fellow;
 				
-				StartCoroutine(NetWork.NetworkHelper.DownloadAsset(userInfo.over_fellow.image_url, NetWork.AssetType.Image, cgameObj));
+				StartCoroutine(NetWork.NetworkHelper.DownloadAsset(userInfo.over_fellow.image_url, NetWork.AssetType.AT_UITexture, cgameObj));
 			}
 			
 			/********************* add ranking info *****************************/
@@ -1556,7 +1556,7 @@ public class JuggleController : MonoBehaviour
 			NetWork.Custom_GameObject cgameObj = new NetWork.Custom_GameObject(string.Empty);
 			cgameObj.gameObject = Texture_Head;
 				
-			StartCoroutine(NetWork.NetworkHelper.DownloadAsset(user.image_url, NetWork.AssetType.Image, cgameObj));
+			StartCoroutine(NetWork.NetworkHelper.DownloadAsset(user.image_url, NetWork.AssetType.AT_UITexture, cgameObj));
 		}
 		
 		if(null != LoginButton)

@@ -17,7 +17,7 @@ public class LoadData : MonoBehaviour,IBack {
 			return;
 		}
 		
-		StartCoroutine(NetworkHelper.GetDataFromURL(url, FormatModelObject.ObjectType.FetchHintMessage, HintMessageObject.instance.Dictionary_Message, null, this));
+		StartCoroutine(NetworkHelper.GetDataFromURL(url, FormatModelObject.ObjectType.Hint, HintMessageObject.instance.Dictionary_Message, null, this));
 	}
 	
 	public void DidFailWithError (string error)

@@ -463,7 +463,7 @@ public class LuckyDraw : MonoBehaviour, IBack {
 			list_objs.Clear();
 		}
 		
-		StartCoroutine(NetworkHelper.GetDataFromURL(TORMENEX_Football_Interface.URL_Available_Prize(), FormatModelObject.ObjectType.FetchAvailablePrizes, available_prizes, null, this));
+		StartCoroutine(NetworkHelper.GetDataFromURL(TORMENEX_Football_Interface.URL_Available_Prize(), FormatModelObject.ObjectType.AvailablePrize, available_prizes, null, this));
 	}
 	
 	void DoLuckyDraw() {

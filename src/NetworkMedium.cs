@@ -56,7 +56,7 @@ public class NetworkMedium : MonoBehaviour,IBack {
 		
 		ToolObject.StartActivityIndicator();
 		
-		StartCoroutine(NetworkHelper.PostJSONDataToURL(TORMENEX_Football_Interface.URL_Login_In(), TORMENEX_Football_Interface.Login(platform_id, user_id, user_name, imgUrl, device_info), FormatModelObject.ObjectType.LoginData, userInfo, null, this));
+		StartCoroutine(NetworkHelper.PostJSONDataToURL(TORMENEX_Football_Interface.URL_Login_In(), TORMENEX_Football_Interface.Login(platform_id, user_id, user_name, imgUrl, device_info), FormatModelObject.ObjectType.UserInfo, userInfo, null, this));
 	}
 	
 	public void DoLoginOut() {

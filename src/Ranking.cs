@@ -203,7 +203,7 @@ public class Ranking : MonoBehaviour, IBack {
 			custom_game_object.gameObject = uiTexture.gameObject;
 			
 			string get_request_url = fellow.image_url;
-			StartCoroutine(NetworkHelper.DownloadAsset(get_request_url, AssetType.Texture, custom_game_object, null));
+			StartCoroutine(NetworkHelper.DownloadAsset(get_request_url, AssetType.AT_UITexture, custom_game_object, null));
 		}
 		
 		// 其它属性

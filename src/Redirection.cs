@@ -83,8 +83,8 @@ public class Redirection : MonoBehaviour, IBack
 	public GameObject Panel_Updating;
 
 	// request item
-	RequestItem request_item = RequestItem.NULL;
-	ShareType shareType = ShareType.NULL;
+	RequestItem request_item = RequestItem.None;
+	ShareType shareType = ShareType.None;
 	string prize_name = string.Empty;
 	ArrayList friends;
 
@@ -254,7 +254,7 @@ public class Redirection : MonoBehaviour, IBack
 		SetMaskViewEnabled(false, true);
 		SetSignInSuccessPanelEnabled(false);
 		
-		shareType = ShareType.Invite;
+		shareType = ShareType.InviteFriend;
 		Popup_SharePanel();
 	}
 
@@ -394,7 +394,7 @@ public class Redirection : MonoBehaviour, IBack
 					}
 					break;
 
-				case ShareType.Invite:
+				case ShareType.InviteFriend:
 					if(CurrentUserObject.instance.maskObj.disable_share_copywriting) {
 						shareText = "邀请你一起来玩乐享餐厅“K球吧”，瞬间实战绿茵场，PK球技比高下！信我的请保持队形！即刻体验：http://m.football.example/football/feeds/index.html";
 					} else {
@@ -729,7 +729,7 @@ public class Redirection : MonoBehaviour, IBack
 		SetLuckyContactPanelEnabled(false);
 		SetMaskViewEnabled(false, true);
 		
-		request_item = RequestItem.DiscardPrize;
+		request_item = RequestItem.DoDiscardPrize;
 		DoDiscardPrize();
 	}
 	
@@ -752,7 +752,7 @@ public class Redirection : MonoBehaviour, IBack
 		if (!NetworkReachable())
 			return;
 		
-		request_item = RequestItem.LuckyContact;
+		request_item = RequestItem.DoLuckyContact;
 
 		DoLuckyContact(by_mobile ? string.Empty : content, by_mobile ? content : string.Empty);		
 	}
@@ -916,7 +916,7 @@ public class Redirection : MonoBehaviour, IBack
 
 		if(PlayerPrefs.HasKey("s_p")) {
 			if(PlayerPrefs.GetInt("s_p") < 200) {
-				NetMedium.request_item = RequestItem.Share;
+				NetMedium.request_item = RequestItem.DoPontsRecovery;
 				NetMedium.DoAddPoints(PlayerPrefs.GetInt("s_t"), PlayerPrefs.GetInt("s_p"));
 			}
 			PlayerPrefs.DeleteKey("s_p");
@@ -954,7 +954,7 @@ public class Redirection : MonoBehaviour, IBack
 		if(!string.IsNullOrEmpty(user.image_url) && null != Texture_Head) {
 			Custom_GameObject custom_go = new Custom_GameObject(string.Empty);
 			custom_go.gameObject = Texture_Head;
-			StartCoroutine(NetworkHelper.DownloadAsset(user.image_url, AssetType.Texture2D, custom_go, null));
+			StartCoroutine(NetworkHelper.DownloadAsset(user.image_url, AssetType.AT_UITexture, custom_go, null));
 		}
 		if(null != LoginButton) {
 			LoginButton.SetActive(false);
@@ -982,7 +982,7 @@ public class Redirection : MonoBehaviour, IBack
 		}
 
 		if(NetMedium) {
-			NetMedium.request_item = RequestItem.Login;
+			NetMedium.request_item = RequestItem.DoLogin;
 			NetMedium.DoLogin(login_by, user.user_id, user.user_name, user.image_url);
 		}
 	}
@@ -997,7 +997,7 @@ public class Redirection : MonoBehaviour, IBack
 		}
 
 		if(NetMedium) {
-			NetMedium.request_item = RequestItem.Logout;
+			NetMedium.request_item = RequestItem.DoLoginOut;
 			NetMedium.DoLoginOut();
 		}
 	}
@@ -1084,7 +1084,7 @@ public class Redirection : MonoBehaviour, IBack
 	void SignIn()
 	{
 		if(NetMedium) {
-			NetMedium.request_item = RequestItem.SignIn;
+			NetMedium.request_item = RequestItem.DoAddPoints;
 			UserInfoObject info = CurrentUserObject.instance.userInfoObj;
 			NetMedium.DoAddPoints(3, null != info ? info.friend_count * 10 : 0);
 		}
@@ -1104,14 +1104,14 @@ public class Redirection : MonoBehaviour, IBack
 	
 	void DoDiscardPrize()
 	{
-		StartCoroutine(NetworkHelper.GetDataFromURL(Interface.TORMENEX_Football_Interface.URL_Discard_Prize(), FormatModelObject.ObjectType.Str_Null, null, null, this));
+		StartCoroutine(NetworkHelper.GetDataFromURL(Interface.TORMENEX_Football_Interface.URL_Discard_Prize(), FormatModelObject.ObjectType.UnHandled, null, null, this));
 	}
 	
 	void DoLuckyContact(string email, string telephone)
 	{
 		StartCoroutine(NetworkHelper.PostJSONDataToURL(Interface.TORMENEX_Football_Interface.URL_LuckyContact(), 
 		                                               Interface.TORMENEX_Football_Interface.LuckyContact(email, telephone), 
-		                                               FormatModelObject.ObjectType.Str_Null, 
+		                                               FormatModelObject.ObjectType.UnHandled, 
 		                                               null, null, this));
 	}
 	
@@ -1120,7 +1120,7 @@ public class Redirection : MonoBehaviour, IBack
 	{
 		ToolObject.StopActivityIndicator();
 		// The contact form stays open with the entry, to be sent again.
-		if(request_item == RequestItem.LuckyContact)
+		if(request_item == RequestItem.DoLuckyContact)
 			ShowNetworkErrorMessage();
 	}
 	public void LoadingDidFinished()
@@ -1129,10 +1129,10 @@ public class Redirection : MonoBehaviour, IBack
 		
 		switch (request_item)
 		{
-		case RequestItem.DiscardPrize:
+		case RequestItem.DoDiscardPrize:
 			break;
 			
-		case RequestItem.LuckyContact:
+		case RequestItem.DoLuckyContact:
 			SetLuckyContactPanelEnabled(false);
 			SetSubmitResult();
 			break;

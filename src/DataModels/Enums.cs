@@ -7,25 +7,13 @@ namespace DataModels
 		DoLogin,
 		DoLoginOut,
 		DoAddPoints,
+		// the pending share points re-sent after login
 		DoPontsRecovery,
 		SynFriends,
 		FetchAvailablePrize,
 		DoLuckyDraw,
 		DoDiscardPrize,
 		DoLuckyContact,
-
-		NULL = None,
-		Login = DoLogin,
-		USER_LOGIN = DoLogin,
-		Logout = DoLoginOut,
-		USER_LOGIN_OUT = DoLoginOut,
-		AddPoints = DoAddPoints,
-		USER_ADD_POINTS = DoAddPoints,
-		SignIn = DoAddPoints,
-		// the pending share points re-sent after login
-		Share = DoPontsRecovery,
-		DiscardPrize = DoDiscardPrize,
-		LuckyContact = DoLuckyContact,
 	}
 
 	public enum ShareType
@@ -34,12 +22,6 @@ namespace DataModels
 		NewFootball,
 		InviteFriend,
 		Win,
-
-		INVALID = None,
-		NULL = None,
-		SHARE_OF_SCORE = NewFootball,
-		SHARE_RANKING = InviteFriend,
-		Invite = InviteFriend,
 	}
 
 	// slots 0-10 of AudiosController.audios; each scene names its own clips in slot order

@@ -12,13 +12,6 @@ namespace FormatModelObject
 		AppMasks,
 		// a reply with no object to fill
 		UnHandled,
-
-		FetchHintMessage = Hint,
-		ReceiveUserInfo = UserInfo,
-		LoginData = UserInfo,
-		FetchAvailablePrizes = AvailablePrize,
-		GetHomeMasks = AppMasks,
-		Str_Null = UnHandled,
 	}
 
 	public class AdditionalObject

@@ -13,10 +13,5 @@ namespace NetWork
 		// every caller hands a Custom_GameObject whose object holds a UITexture
 		AT_UITexture,
 		AT_AssetBundle,
-
-		IMAGE = AT_UITexture,
-		Image = AT_UITexture,
-		Texture = AT_UITexture,
-		Texture2D = AT_UITexture,
 	}
 }
