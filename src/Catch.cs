@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -23,9 +22,5 @@ public class Catch : MonoBehaviour
 		yield return null;
 		other.transform.localPosition = BallPost;
 		MessageObject.SendMessage("isCatch");
-	}
-
-	public virtual void Main()
-	{
 	}
 }

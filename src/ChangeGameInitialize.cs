@@ -31,8 +31,4 @@ public class ChangeGameInitialize : MonoBehaviour
 	public virtual void Update()
 	{
 	}
-
-	public virtual void Main()
-	{
-	}
 }

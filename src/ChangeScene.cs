@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -11,9 +10,5 @@ public class ChangeScene : MonoBehaviour
 	{
 		// Loads by name; the name must be a scene included in the build.
 		Application.LoadLevel(SceneName);
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -22,9 +21,5 @@ public class ColliderExit : MonoBehaviour
 		// Fires on every exit; with no receiver, the message is dropped instead of raising an
 		// error.
 		MessageObject.SendMessage(FunctionName, EventName, SendMessageOptions.DontRequireReceiver);
-	}
-
-	public virtual void Main()
-	{
 	}
 }

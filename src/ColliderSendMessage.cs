@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -21,9 +20,5 @@ public class ColliderSendMessage : MonoBehaviour
 	{
 		// Fires for any collider entering, including repeats.
 		MessageObject.SendMessage(FunctionName, EventName, SendMessageOptions.DontRequireReceiver);
-	}
-
-	public virtual void Main()
-	{
 	}
 }

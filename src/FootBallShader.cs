@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -15,9 +14,5 @@ public class FootBallShader : MonoBehaviour
 		transform.localScale = Vector3.one * (something >= 0 && something < 1 ? 1 - something : 0);
 		// Pinned to the ground plane under the parent.
 		transform.position = new Vector3(transform.parent.position.x, 0, transform.parent.position.z);
-	}
-
-	public virtual void Main()
-	{
 	}
 }

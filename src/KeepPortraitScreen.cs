@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -25,9 +24,5 @@ public class KeepPortraitScreen : MonoBehaviour
 		else
 			Label_PortraitScreen.SetActive(false);
 			
-	}
-
-	public virtual void Main()
-	{
 	}
 }

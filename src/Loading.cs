@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
-using UnityScript.Lang;
 
 [Serializable]
 public class Loading : MonoBehaviour
@@ -91,7 +89,7 @@ public class Loading : MonoBehaviour
 			Foreground.fillAmount = progress;
 			
 		if (null != Label_Progress)
-			Label_Progress.text = "Loading   " + UnityBuiltins.parseInt(progress * 100) + " %";
+			Label_Progress.text = "Loading   " + (int)(progress * 100) + " %";
 			
 		if (null != Cursor)
 			Cursor.localPosition = init_position_cursor + new Vector3(progress * progress_length, 0, 0);
@@ -103,9 +101,5 @@ public class Loading : MonoBehaviour
 		// Holds the loaded scene back until the progress animation ends.
 		async.allowSceneActivation = false;
 		yield return async;
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -22,9 +21,5 @@ public class Loading_Sequencer : MonoBehaviour
 		// Non-additive load replaces the current scene when done.
 		async = Application.LoadLevelAsync(sceneName);
 		yield return async;
-	}
-
-	public virtual void Main()
-	{
 	}
 }

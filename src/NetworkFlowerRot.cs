@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -13,9 +12,5 @@ public class NetworkFlowerRot : MonoBehaviour
 	{
 		// Spins clockwise at 300 degrees per second, independent of frame rate.
 		transform.Rotate(0, 0, -300 * Time.deltaTime);
-	}
-
-	public virtual void Main()
-	{
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -14,9 +13,5 @@ public class QuitGameMsgbox : MonoBehaviour
 		// Application.Quit is ignored in the editor; the log line shows the click arrived.
 		print("AppQuit");
 		Application.Quit();
-	}
-
-	public virtual void Main()
-	{
 	}
 }

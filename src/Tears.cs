@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 
 [Serializable]
@@ -19,9 +18,5 @@ public class Tears : MonoBehaviour
 		renderer.material.SetTextureOffset("_MainTex", new Vector2(0, this.offset));
 		// Reapplied every frame so the material keeps the configured render queue.
 		renderer.material.renderQueue = queue;
-	}
-
-	public virtual void Main()
-	{
 	}
 }
