@@ -33,7 +33,7 @@ public class AI_SMY : MonoBehaviour
     {
         // The parameter name must match the animator controller's float exactly, including its
         // escaped character. Status 2 means catch and 1 means win.
-        this.animator.SetFloat("ShootS\u0008tatus", (float) 2);
+        this.animator.SetFloat("ShootS\u0008tatus", 2f);
         // Turning IK off here lets OnAnimatorIK zero every weight, so the catch pose plays without
         // being pulled toward the ball.
         this.ikActive = false;
@@ -42,7 +42,7 @@ public class AI_SMY : MonoBehaviour
 
     public void Win()
     {
-        this.animator.SetFloat("ShootS\u0008tatus", (float) 1);
+        this.animator.SetFloat("ShootS\u0008tatus", 1f);
         this.ikActive = false;
         this.Notify("win");
     }
@@ -52,31 +52,31 @@ public class AI_SMY : MonoBehaviour
         // Shot zones form a 3x3 grid, with rows split at y 1.1 and 1.48 and columns at x ±0.55.
         // Low row is 1 to 3, middle 4 to 6, top 7 to 9, counted left to right. For example, the
         // ball at (0.7, 0.5) gives 3, and (0, 1.6) gives 8.
-        if (!(other.transform.position.y >= 1.1f))
+        if (other.transform.position.y < 1.1f)
         {
-            if (!(other.transform.position.x <= 0.55f))
+            if (other.transform.position.x > 0.55f)
                 animator.SetInteger("ShootDirection", 3);
-            else if (!(other.transform.position.x >= -0.55f))
+            else if (other.transform.position.x < -0.55f)
                 animator.SetInteger("ShootDirection", 1);
             else
                 animator.SetInteger("ShootDirection", 2);
         }
-        else if (!(other.transform.position.y >= 1.48f))
+        else if (other.transform.position.y < 1.48f)
         {
             // In this row only, a right dive needs x above 0.6 rather than 0.55, so x = 0.58 still
             // maps to 5.
-            if (!(other.transform.position.x <= 0.6f))
+            if (other.transform.position.x > 0.6f)
                 animator.SetInteger("ShootDirection", 6);
-            else if (!(other.transform.position.x >= -0.55f))
+            else if (other.transform.position.x < -0.55f)
                 animator.SetInteger("ShootDirection", 4);
             else
                 animator.SetInteger("ShootDirection", 5);
         }
         else
         {
-            if (!(other.transform.position.x <= 0.55f))
+            if (other.transform.position.x > 0.55f)
                 animator.SetInteger("ShootDirection", 9);
-            else if (!(other.transform.position.x >= -0.55f))
+            else if (other.transform.position.x < -0.55f)
                 animator.SetInteger("ShootDirection", 7);
             else
                 animator.SetInteger("ShootDirection", 8);
@@ -87,25 +87,25 @@ public class AI_SMY : MonoBehaviour
     {
         if (string.IsNullOrEmpty(Event)) return;
         // Without a NotifyObject, the status still changes but no one is told the shot ended.
-        if (null != (UnityEngine.Object) this.NotifyObject)
-            this.NotifyObject.SendMessage(this.EventName, (object) Event, SendMessageOptions.DontRequireReceiver);
+        if (null != this.NotifyObject)
+            this.NotifyObject.SendMessage(this.EventName, Event, SendMessageOptions.DontRequireReceiver);
     }
 
     public void Reset()
     {
         // Direction 0 and status 0 match none of the dive or result values set above.
         this.animator.SetInteger("ShootDirection", 0);
-        this.animator.SetFloat("ShootS\u0008tatus", (float) 0);
+        this.animator.SetFloat("ShootS\u0008tatus", 0f);
     }
 
     //a callback for calculating IK
     void OnAnimatorIK()
     {
         //if the IK is active, set the position and rotation directly to the goal. 
-        if ((bool) (UnityEngine.Object) this.animator)
+        if (this.animator)
         {
             //set the position and the rotation of the left hand where the left hand IK goal is 
-            if ((ikActive))
+            if (ikActive)
             {
                 animator.SetIKPositionWeight(AvatarIKGoal.LeftFoot, leftFootWeightPosition);
                 animator.SetIKRotationWeight(AvatarIKGoal.LeftFoot, leftFootWeightRotation);
@@ -119,7 +119,7 @@ public class AI_SMY : MonoBehaviour
                 animator.SetLookAtWeight(lookAtWeight, 0.3f, 0.6f, 1f, 1f);
                 // Without a ball target, the look-at weight still applies, but no new position is
                 // set.
-                if ((UnityEngine.Object) this.LookAtFootball != (UnityEngine.Object) null)
+                if (this.LookAtFootball != null)
                     animator.SetLookAtPosition(LookAtFootball.position);
             }
                 //if the IK is not active, set the position and rotation of the hand and head back to the original position

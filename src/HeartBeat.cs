@@ -30,14 +30,14 @@ public class HeartBeat : MonoBehaviour, IBack
 	/* heart beat, when the game is active, log in again to renew the token automatically */
 	IEnumerator DoHeartBeat(float time=30*60)
 	{
-		while(true ==true)
+		while(true)
 		{
 			
 			// The wait comes before the first login, so the first renewal happens one full wait
 			// after Start, 1800 seconds by default.
 			yield return new WaitForSeconds(time);
 			
-			UserObject curUser = CurrentUserObject.instance.userObj as UserObject;
+			UserObject curUser = CurrentUserObject.instance.userObj;
 			if(null != curUser)
 			{
 				DoLogin(PlatformID(), 
@@ -71,7 +71,7 @@ public class HeartBeat : MonoBehaviour, IBack
 			
 			print ("update token");
 			
-			UserObject curUser = CurrentUserObject.instance.userObj as UserObject;
+			UserObject curUser = CurrentUserObject.instance.userObj;
 			if ( null != curUser )
 			{
 				DoLogin(PlatformID(), 
@@ -135,7 +135,7 @@ public class HeartBeat : MonoBehaviour, IBack
 		deviceHash.Add("model",model);
 		deviceHash.Add("osId",1);//iphone 1 google 2
 		deviceHash.Add("osVersion",string.Empty);//not in use
-		deviceHash.Add("isJailbreak",(int)0);
+		deviceHash.Add("isJailbreak",0);
 		deviceHash.Add("deviceToken",deviceUniqueIdentifier);
 		
 
@@ -168,7 +168,7 @@ public class HeartBeat : MonoBehaviour, IBack
 		// userInfo is reused across logins, so each response overwrites the previous one in the
 		// same object.
 		UserInfoObject obj = userInfo as UserInfoObject;
-		CurrentUserObject.instance.userInfoObj = obj as UserInfoObject;
+		CurrentUserObject.instance.userInfoObj = obj;
 		Debug.Log ("login call back, total score: "+obj.total_points);
 		TORMENEX_Football_Interface.current_token = obj.current_token;
 	}

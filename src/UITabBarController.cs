@@ -65,7 +65,7 @@ public class UITabBarController : MonoBehaviour
 				UIButtonSprite buSprite = child.GetComponentInChildren<UIButtonSprite> ();
 				if (null != buSprite) 
 				{
-					BarItem barItem = new BarItem (child, buSprite) as BarItem;
+					BarItem barItem = new BarItem (child, buSprite);
 					list_barItem.Add (barItem);
 					// The Homepage tab starts out showing its pressed sprite.
 					if(child.name.Contains("Homepage"))
@@ -84,7 +84,7 @@ public class UITabBarController : MonoBehaviour
 		{
 			if (list_barItem[i] != null)
 			{
-				BarItem barItem = list_barItem[i] as BarItem;
+				BarItem barItem = list_barItem[i];
 				if (barItem != null && null != barItem.trans)
 				{
 					UISprite sprite = barItem.trans.GetComponentInChildren<UISprite>();
@@ -123,7 +123,7 @@ public class UITabBarController : MonoBehaviour
 		{
 			if (list_barItem[i] != null)
 			{
-				BarItem barItem = list_barItem[i] as BarItem;
+				BarItem barItem = list_barItem[i];
 				if (barItem != null && null != barItem.trans)
 				{
 					UISprite sprite = barItem.trans.GetComponentInChildren<UISprite>();
