@@ -608,8 +608,7 @@ public class GameController : MonoBehaviour {
 
 	private void SetPowerUI(float power){
 		if(null != PowerForce){
-			float t_height = power;
-			PowerForce.transform.localScale = new Vector3(1, t_height, 1);
+			PowerForce.transform.localScale = new Vector3(1, power, 1);
 		}
 	}
 
@@ -744,7 +743,7 @@ public class GameController : MonoBehaviour {
 
 			// The total rises during the round, so later screens that show total plus a bonus must
 			// not add the base points again.
-			total_score += 1 * score_perHit;
+			total_score += score_perHit;
 			SetTotalScoreLabel(total_score);
 		}
 
@@ -1219,7 +1218,7 @@ public class GameController : MonoBehaviour {
 				YumSendCount.YumSendMesg("射门结束-分享");
 			}
 
-			count_left = 10;
+			count_left = total_hit;
 			// A login from here is not the login button's: LoginComplete credits the finished round.
 			user_login = false;
 			SetShootingLeftLabel(total_hit);
@@ -1432,7 +1431,7 @@ public class GameController : MonoBehaviour {
 		tween_scale = WelcomePanel.AddComponent<TweenScale>();
 			if(tween_scale){
 				tween_scale.from = Vector3.one;
-				tween_scale.to = 0f * Vector3.one;
+				tween_scale.to = Vector3.zero;
 				tween_scale.method = UITweener.Method.BounceOut;
 				tween_scale.duration = 0.5f;
 				EventDelegate.Add(tween_scale.onFinished, OnTweenScaleFinished);
@@ -1540,9 +1539,8 @@ public class GameController : MonoBehaviour {
 		case DataModels.ShareType.NewFootball:
 			// A result containing "cancel" still credits the round's base points. Any other result
 			// counts as shared and credits double.
-			int t_count = error.Contains("cancel") ? score_perHit*count_hit : 2*score_perHit*count_hit;
-			User_AddPoints(t_count);
-			SetShareSuccessPanelEnabled(true, !(error.Contains("cancel")));
+			User_AddPoints(error.Contains("cancel") ? score_perHit*count_hit : 2*score_perHit*count_hit);
+			SetShareSuccessPanelEnabled(true, !error.Contains("cancel"));
 			SetShootingSuccessPanelEnabled(true);
 			break;
 		case DataModels.ShareType.InviteFriend:
@@ -2004,8 +2002,7 @@ public class GameController : MonoBehaviour {
 	}
 
 	private IEnumerator LoginTimerStart(){
-		float time = 10.0f;
-		yield return new WaitForSeconds(time);
+		yield return new WaitForSeconds(10.0f);
 		OnGetUserInfoComplete("timeout");
 	}
 }

@@ -1306,9 +1306,7 @@ public class JuggleController : MonoBehaviour
 		{
 		case DataModels.ShareType.NewFootball:
 			/************ 分享成功实际积分 ****************/
-			int base_score = error.Contains("cancel") ? juggle_count : 2 * juggle_count;
-			
-			User_AddPoints(base_score);
+			User_AddPoints(error.Contains("cancel") ? juggle_count : 2 * juggle_count);
 			/************ 分享成功实际积分 ****************/
 
 			
@@ -1614,9 +1612,7 @@ public class JuggleController : MonoBehaviour
 	private IEnumerator LoginTimerStart()
 	{
 		// After 10 seconds with no user info, login is treated as failed.
-		float time = 10;
-		
-		yield return new  WaitForSeconds(time);
+		yield return new WaitForSeconds(10);
 		
 		OnGetUserInfoComplete("timeout");
 	}

@@ -39,9 +39,8 @@ public class Loading : MonoBehaviour
 
 	public virtual void Start()
 	{
-		var loader = this;
-		StartCoroutine_Auto(loader.DrawLoading());
-		StartCoroutine(loader.loadScene());
+		StartCoroutine_Auto(DrawLoading());
+		StartCoroutine(loadScene());
 	}
 
 	public virtual void Update()

@@ -9,11 +9,10 @@ public class Loading_Sequencer : MonoBehaviour
 
 	public virtual void Start()
 	{
-		var sequencer = this;
 		// Low priority keeps the current frame responsive while loading.
 		Application.backgroundLoadingPriority = ThreadPriority.Low;
 		string sceneName = DataModels.LoadingSequencerObject.instance.seneName;
-		StartCoroutine(sequencer.loadScene(sceneName));
+		StartCoroutine(loadScene(sceneName));
 	}
 
 	private IEnumerator loadScene(string sceneName)

@@ -202,8 +202,7 @@ public class Ranking : MonoBehaviour, IBack {
 		{
 			custom_game_object.gameObject = uiTexture.gameObject;
 			
-			string get_request_url = fellow.image_url;
-			StartCoroutine(NetworkHelper.DownloadAsset(get_request_url, AssetType.AT_UITexture, custom_game_object, null));
+			StartCoroutine(NetworkHelper.DownloadAsset(fellow.image_url, AssetType.AT_UITexture, custom_game_object, null));
 		}
 		
 		// 其它属性
@@ -212,9 +211,7 @@ public class Ranking : MonoBehaviour, IBack {
 		{
 			if (label.name.Equals("Label_Fellow_Name"))
 			{
-				string fellow_name = fellow.fellow_name;
-
-				label.text = fellow_name;
+				label.text = fellow.fellow_name;
 			}
 			else if (label.name.Equals("Label_Total_Score"))
 			{

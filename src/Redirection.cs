@@ -1194,8 +1194,7 @@ public class Redirection : MonoBehaviour, IBack
 	#region Login Timer
 	IEnumerator LoginTimerStart()
 	{
-		float time = 10f;
-		yield return new WaitForSeconds(time);
+		yield return new WaitForSeconds(10f);
 		OnGetUserInfoComplete("timeout");
 	}
 	#endregion

@@ -111,11 +111,9 @@ public class ToolObject
 
 	public static decimal MathRound(decimal num)
 	{
-		decimal tpnum = num;
-
 		// Rounds half up by flooring: 2.5 gives 3, 2.4 gives 2, and -2.5 gives -2 because the
 		// floor is -3 and the fraction is 0.5.
-		double db = System.Convert.ToDouble(tpnum);
+		double db = System.Convert.ToDouble(num);
 		double floorNum = System.Math.Floor(db);
 		double calNum = db - floorNum;
 		if (calNum >= 0.5)
