@@ -357,8 +357,8 @@ public class GameController : MonoBehaviour {
         case 11:
 			// CurFootball is dereferenced before the null check below, so state 11 needs the ball
 			// created in state 10.
-			Vector3 t_localpos = CurFootball.transform.position;
-			if(t_localpos.y < 0.3){
+			Vector3 t_position = CurFootball.transform.position;
+			if(t_position.y < 0.3){
 				QCAnim.Play("Take 001");
 				if(null != CurFootball)
 					CurFootball.SetActive(false);

@@ -14,10 +14,10 @@ public class Item_Head : MonoBehaviour {
     void OnClick()
     {
 
-        UITexture profile_titute = this.transform.GetComponentInChildren<UITexture>();
-        if (null != profile_titute)
+        UITexture profile_texture = this.transform.GetComponentInChildren<UITexture>();
+        if (null != profile_texture)
         {
-            Texture tex = profile_titute.mainTexture;
+            Texture tex = profile_texture.mainTexture;
             //通过Hastable传两个参数方法，一个头像对象、一个昵称
             //SendMessage的最后一个参数设定为SendMessageOptions.RequireReceiver
             Hashtable data = new Hashtable(2);

@@ -206,18 +206,18 @@ public class JuggleController : MonoBehaviour
 			Application.LoadLevel("Loading_Sequencer");
 		}
 		
-		Vector3 pos = BG.transform.localEulerAngles;
+		Vector3 angles = BG.transform.localEulerAngles;
 		if(Screen.orientation == ScreenOrientation.Portrait || Screen.orientation == ScreenOrientation.PortraitUpsideDown)
 		{
-			BG.transform.localEulerAngles = new Vector3(pos.x, pos.y, 270);
+			BG.transform.localEulerAngles = new Vector3(angles.x, angles.y, 270);
 		}
 		else if(Screen.orientation == ScreenOrientation.LandscapeLeft)
 		{
-			BG.transform.localEulerAngles = new Vector3(pos.x, pos.y, 0);
+			BG.transform.localEulerAngles = new Vector3(angles.x, angles.y, 0);
 		}
 		else if(Screen.orientation == ScreenOrientation.LandscapeRight)
 		{
-			BG.transform.localEulerAngles = new Vector3(pos.x, pos.y, 180);
+			BG.transform.localEulerAngles = new Vector3(angles.x, angles.y, 180);
 		}
 		
 		BG.material.mainTexture = cameraTexture;
@@ -348,15 +348,15 @@ public class JuggleController : MonoBehaviour
 		// Samples the middle column (x from B_W to 2*B_W) of one of three horizontal bands; index
 		// 0 is the bottom band, so a 256x256 texture gives a 128x85 block per band. B_W and B_H
 		// stay zero until WebCamera finishes, which GetPixels would reject.
-		Color[] c = cameraTexture.GetPixels(B_W, index * B_H, B_W, B_H);
+		Color[] pixels = cameraTexture.GetPixels(B_W, index * B_H, B_W, B_H);
 		float gray = 0.0f;
-		foreach (var item in c)
+		foreach (var pixel in pixels)
 		{
-			gray += item.grayscale;
+			gray += pixel.grayscale;
 		}
 		// Average luminance of the band; comparing it with the previous frame's average is what
 		// detects a foot moving through that band.
-		return gray / c.Length;
+		return gray / pixels.Length;
 	}
 	
 	IEnumerator WebCamera()
@@ -866,14 +866,14 @@ public class JuggleController : MonoBehaviour
 		
 		if(juggle_count < rule_good)//失败
 		{
-			int rn = 0;
+			int icon_index = 0;
 			
 			DataModels.MaskObject mask_date = DataModels.CurrentUserObject.instance.maskObj;
 			
 			// With no mask data, the burger reward is treated as turned off.
 			if(null == mask_date || null != mask_date && mask_date.disable_burger)
 			{
-				rn = 1;
+				icon_index = 1;
 				//屏蔽汉堡奖励
 				if(Label_Fail)
 				{
@@ -884,11 +884,11 @@ public class JuggleController : MonoBehaviour
 			{
 				// RandomValue(0,100) / 60 gives 0 for values under 60 and 1 from 60 to 99,
 				// assuming the upper bound is exclusive, so about 60 percent show the burger icon.
-				rn = (ToolObject.RandomValue(0,100) / 60); //0 优惠券 1 Tip
+				icon_index = (ToolObject.RandomValue(0,100) / 60); //0 优惠券 1 Tip
 			}
 		
-			Icon_Burger.SetActive(rn == 0);
-			Icon_Fail.SetActive(rn == 1);
+			Icon_Burger.SetActive(icon_index == 0);
+			Icon_Fail.SetActive(icon_index == 1);
 			
 			if(null != FailBox)
 			{

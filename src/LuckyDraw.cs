@@ -192,9 +192,9 @@ public class LuckyDraw : MonoBehaviour, IBack {
 		string entered_text = Input_Contac_Info.label.text;
 		
 		bool is_telephone = (5==tmp_objs.trophy);
-		bool valid = is_telephone ? !ToolObject.Check_Mobile(entered_text) : !ToolObject.Check_Email(entered_text);
+		bool invalid = is_telephone ? !ToolObject.Check_Mobile(entered_text) : !ToolObject.Check_Email(entered_text);
 		
-		if (valid) {
+		if (invalid) {
 			Input_Contac_Info.label.text = "您的输入有误，请重新输入！";
 		}
 		else {
@@ -281,26 +281,26 @@ public class LuckyDraw : MonoBehaviour, IBack {
 				return;
 			}
 			
-			string lucky_m = string.Empty;
-			string lucky_v = string.Empty;
+			string hint_text = string.Empty;
+			string default_text = string.Empty;
 			
 			PrizesObject tmp_objs = available_prizes as PrizesObject;
 			List<PrizeObject> list_prizes = tmp_objs.list_prize;
 			PrizeObject curPrize = list_prizes[lucky_objs.trophy-1];
 			if (lucky_objs.trophy==5) {
-				lucky_m = "[3b2500]恭喜您抽中[f6a700] ¥20[-] 话费，请正确填写\r\n手机号码，以便我们及时为您充值。[-]";
-				lucky_v = "请输入您的手机号码";
+				hint_text = "[3b2500]恭喜您抽中[f6a700] ¥20[-] 话费，请正确填写\r\n手机号码，以便我们及时为您充值。[-]";
+				default_text = "请输入您的手机号码";
 			}
 			else {
-				lucky_m = "[3b2500]恭喜您抽中[f6a700] " + curPrize.prize_name + "[-]，请正确填写\r\n电子邮箱地址，以便我们通知您领奖。[-]";
-				lucky_v = "请输入您的电子邮箱地址";
+				hint_text = "[3b2500]恭喜您抽中[f6a700] " + curPrize.prize_name + "[-]，请正确填写\r\n电子邮箱地址，以便我们通知您领奖。[-]";
+				default_text = "请输入您的电子邮箱地址";
 			}
 			
 			if (Label_Hint_Lucky_Text) {
-				Label_Hint_Lucky_Text.text = lucky_m;
+				Label_Hint_Lucky_Text.text = hint_text;
 			}
 			
-			ResetInputField(lucky_v);
+			ResetInputField(default_text);
 		}
 	}
 	

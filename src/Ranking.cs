@@ -123,17 +123,17 @@ public class Ranking : MonoBehaviour, IBack {
 		}
 		bool show_friend_ranking = obj.name.Contains("Friend") ? true : false;
 
-		string mobileName = "";
+		string eventName = "";
 
 		if (obj.name.Contains("Friend"))
 		{
 			rank_type = 2;
-			mobileName = "排行榜-好友排行" ;
+			eventName = "排行榜-好友排行" ;
 		}
 		else if (obj.name.Contains("Global"))
 		{
 			rank_type = 1;
-			mobileName = "排行榜-全球排行" ;
+			eventName = "排行榜-全球排行" ;
 		}
 
 		Buttons_RankingList[0].SetActive(!show_friend_ranking);
@@ -145,18 +145,18 @@ public class Ranking : MonoBehaviour, IBack {
 
 		List_Ranking();
 
-		YumSendCount.YumSendMesg(mobileName);
+		YumSendCount.YumSendMesg(eventName);
 	}
 	
 	
 	private void UpdateRanking()
 	{
-		List<FellowObject> l = list_fellow.OfType<FellowObject>().ToList();
+		List<FellowObject> fellows = list_fellow.OfType<FellowObject>().ToList();
 		// Never draws more than one page, even if the list holds extra entries.
-		int maxSize = (page_size > l.Count) ? l.Count : page_size;
+		int maxSize = (page_size > fellows.Count) ? fellows.Count : page_size;
 		for (int index = 0; index < maxSize; index++)
 		{
-			FellowObject fellowObject = l[index];
+			FellowObject fellowObject = fellows[index];
 			Clone_Item_Ranking(index, Panel_ScrollView.transform, fellowObject);
 		}
 	}

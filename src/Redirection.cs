@@ -742,8 +742,8 @@ public class Redirection : MonoBehaviour, IBack
 		
 		bool by_mobile = prize_name.Contains("话费");
 		string content = Input_Contac_Info.label.text;
-		bool empty = by_mobile ? !ToolObject.Check_Mobile(content) : !ToolObject.Check_Email(content);
-		if(empty) {
+		bool invalid = by_mobile ? !ToolObject.Check_Mobile(content) : !ToolObject.Check_Email(content);
+		if(invalid) {
 			Input_Contac_Info.label.text = "您的输入有误，请重新输入！";
 			return;
 		}

@@ -100,13 +100,13 @@ public class ToolObject
 	{
 		// Next excludes its upper bound, so max + 1 makes max reachable. Next throws if min is
 		// greater than max + 1.
-		int valve = rm.Next(min, max + 1);
-		if(max + 1 == valve)
+		int value = rm.Next(min, max + 1);
+		if(max + 1 == value)
 		{
-			valve = max;
+			value = max;
 		}
 		
-		return valve;
+		return value;
 	}
 
 	public static decimal MathRound(decimal num)

@@ -51,16 +51,16 @@ public class UITabBarController : MonoBehaviour
 			// Children that are inactive when Init runs are never wired or listed.
 			if (child && NGUITools.GetActive(child.gameObject)) 
 			{
-				UIButtonMessage btImessage = child.GetComponent<UIButtonMessage> ();
-				if (null == btImessage) 
+				UIButtonMessage buttonMessage = child.GetComponent<UIButtonMessage> ();
+				if (null == buttonMessage) 
 				{
-					btImessage = child.gameObject.AddComponent <UIButtonMessage> ();
+					buttonMessage = child.gameObject.AddComponent <UIButtonMessage> ();
 				}
 
 				// Each child press comes back here, whether or not the child already had a
 				// UIButtonMessage.
-				btImessage.target = gameObject;
-				btImessage.functionName = "TabBarItemOnPress";
+				buttonMessage.target = gameObject;
+				buttonMessage.functionName = "TabBarItemOnPress";
 
 				UIButtonSprite buSprite = child.GetComponentInChildren<UIButtonSprite> ();
 				if (null != buSprite) 
