@@ -1,4 +1,4 @@
-// Job 20: the helper calls of ToolObject, FormatObject and the request class.
+// The helper calls of ToolObject, FormatObject and the request class.
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;

@@ -1,5 +1,5 @@
-// Jobs 3-8, 16, 17, 21 and the SDK's static calls of job 20: the home page, login and the game's
-// services, through the host's commands.
+// The home page, login and the game's services, the scene switches, the moving pictures, the debug
+// buttons and the SDK's static calls, through the host's commands.
 using System.Collections;
 using System.Reflection;
 using System.Text.RegularExpressions;

@@ -1,4 +1,4 @@
-// Jobs 1, 2 and 16 (the sequencer): the loading screen, the intro pages and the scene switch.
+// The loading screen, the intro pages and the scene switch through the sequencer.
 using System.Text.Json;
 using DataModels;
 using UnityEngine;

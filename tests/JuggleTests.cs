@@ -1,4 +1,4 @@
-// Job 15: the juggling game (JuggleController) on the Junggle scene, played through the host's
+// The juggling game (JuggleController) on the Junggle scene, played through the host's
 // commands: the camera picture's changes kick the ball while it is low.
 using System;
 using DataModels;

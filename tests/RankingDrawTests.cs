@@ -1,5 +1,5 @@
-// Jobs 9 (ranking), 10 (prize pickup) and 11 (lucky draw, with its music of job 18) on the home page,
-// and the checks of their forms, message boxes and paging.
+// The ranking, the prize pickup and the lucky draw (with its music) on the home page, and the checks
+// of their forms, message boxes and paging.
 using System.Linq;
 using System.Text.Json;
 using DataModels;

@@ -1,5 +1,6 @@
-// Jobs 12, 13, 14, 18 and 19, and the shooting scene's part of jobs 5, 6, 15 and 17: the shooting game
-// on the scanned card, played from the start command through the host's commands.
+// The shooting game on the scanned card, with the keeper's face, sharing, sound, the AR components and
+// the scene's part of login, logout, the return from juggling and the moving pictures, played from the
+// start command through the host's commands.
 using DataModels;
 using UnityEngine;
 using Vuforia;
