@@ -255,7 +255,7 @@ public class LuckyDraw : MonoBehaviour, IBack {
 	
 	void ResetInputField(string default_text) {
 		if (Input_Contac_Info) {
-			Input_Contac_Info.label.color = new Color(0.72156864f, 0.72156864f, 0.72156864f, 1.0f);
+			Input_Contac_Info.label.color = new Color(184 / 255.0f, 184 / 255.0f, 184 / 255.0f);
 			Input_Contac_Info.label.text = default_text;
 		}
 	}
@@ -281,26 +281,26 @@ public class LuckyDraw : MonoBehaviour, IBack {
 				return;
 			}
 			
-			string hint_text = string.Empty;
-			string default_text = string.Empty;
+			string display_text_hint = string.Empty;
+			string display_text_default = string.Empty;
 			
 			PrizesObject tmp_objs = available_prizes as PrizesObject;
 			List<PrizeObject> list_prizes = tmp_objs.list_prize;
 			PrizeObject curPrize = list_prizes[lucky_objs.trophy-1];
 			if (lucky_objs.trophy==5) {
-				hint_text = "[3b2500]恭喜您抽中[f6a700] ¥20[-] 话费，请正确填写\r\n手机号码，以便我们及时为您充值。[-]";
-				default_text = "请输入您的手机号码";
+				display_text_hint = "[3b2500]恭喜您抽中[f6a700] ¥20[-] 话费，请正确填写\r\n手机号码，以便我们及时为您充值。[-]";
+				display_text_default = "请输入您的手机号码";
 			}
 			else {
-				hint_text = "[3b2500]恭喜您抽中[f6a700] " + curPrize.prize_name + "[-]，请正确填写\r\n电子邮箱地址，以便我们通知您领奖。[-]";
-				default_text = "请输入您的电子邮箱地址";
+				display_text_hint = "[3b2500]恭喜您抽中[f6a700] " + curPrize.prize_name + "[-]，请正确填写\r\n电子邮箱地址，以便我们通知您领奖。[-]";
+				display_text_default = "请输入您的电子邮箱地址";
 			}
 			
 			if (Label_Hint_Lucky_Text) {
-				Label_Hint_Lucky_Text.text = hint_text;
+				Label_Hint_Lucky_Text.text = display_text_hint;
 			}
 			
-			ResetInputField(default_text);
+			ResetInputField(display_text_default);
 		}
 	}
 	
